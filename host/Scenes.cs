@@ -1,0 +1,123 @@
+// The host's scene tables: engine scenes are not written, so for each scene the code loads the host
+// builds just the objects the scripts look up or hold, with placeholder sprites.
+//
+// A table has one object a line: its path (parents are made as needed), then any of
+//   off            the object starts inactive        @x,y,z   local position     *x,y,z or *s  local scale
+//   #w,h           a renderer with that sprite size   sp:NAME  tk2dSprite         sl:NAME       tk2dSlicedSprite
+//   t:TEXT         tk2dTextMesh (_ is a space)        tag:TAG  the tag            +Type         a component (script or engine part)
+//   b or b:Method  a button (tk2dUIItem) that sends Method, or the object's own name, to the script that has it
+//   i              a button with no message           prefab   the root is a prefab asset for Resources.Load
+//   =field:NAME    the last added script's field is wired to the object NAME
+// Public GameObject/Transform fields left empty are wired to the scene's object of the same name.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static readonly Dictionary<string, string> tables = new Dictionary<string, string>
+    {
+        { "boot", @"
+GameSound +AudioSource
+FontTransform +FontTransform" },
+    };
+
+    public static void Build(string scene)
+    {
+        string table;
+        if (!tables.TryGetValue(scene, out table)) { Console.WriteLine("no table for scene " + scene); return; }
+        Make(table);
+    }
+
+    static float[] Floats(string s) { return s.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray(); }
+
+    /// <summary>Builds a table's objects, wires the fields and buttons, then wakes the scene.</summary>
+    public static List<GameObject> Make(string table)
+    {
+        var made = new Dictionary<string, GameObject>();
+        var buttons = new List<tk2dUIItem>();
+        var wires = new List<KeyValuePair<Component, string[]>>();
+        var prefabs = new List<GameObject>();
+        foreach (string raw in table.Split('\n'))
+        {
+            string[] w = raw.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0) continue;
+            GameObject go = Node(made, w[0]);
+            Component last = null;
+            foreach (string a in w.Skip(1))
+            {
+                if (a == "off") go.SetActive(false);
+                else if (a == "prefab") prefabs.Add(go);
+                else if (a[0] == '@') go.transform.localPosition = V(Floats(a.Substring(1)));
+                else if (a[0] == '*') { var f = Floats(a.Substring(1)); go.transform.localScale = f.Length == 1 ? Vector3.one * f[0] : V(f); }
+                else if (a[0] == '#') { var f = Floats(a.Substring(1)); Add<Renderer>(go).size = new Vector2(f[0], f[1]); }
+                else if (a.StartsWith("sp:")) Add<tk2dSprite>(go).spriteName = a.Substring(3);
+                else if (a.StartsWith("sl:")) Add<tk2dSlicedSprite>(go).spriteName = a.Substring(3);
+                else if (a.StartsWith("t:")) Add<tk2dTextMesh>(go).text = a.Substring(2).Replace('_', ' ');
+                else if (a.StartsWith("tag:")) go.tag = a.Substring(4);
+                else if (a == "i") Add<tk2dUIItem>(go);
+                else if (a == "b" || a.StartsWith("b:"))
+                {
+                    var item = Add<tk2dUIItem>(go);
+                    item.SendMessageOnClickMethodName = a == "b" ? go.name : a.Substring(2);
+                    buttons.Add(item);
+                }
+                else if (a[0] == '+') last = go.GetComponent(a.Substring(1)) ?? go.AddComponent(Engine.FindType(a.Substring(1)));
+                else if (a[0] == '=') wires.Add(new KeyValuePair<Component, string[]>(last, a.Substring(1).Split(':')));
+                else throw new ArgumentException("bad table entry " + a + " in " + raw);
+            }
+        }
+        var all = made.Values.ToList();
+        foreach (var pair in wires) SetField(pair.Key, pair.Value[0], Lookup(all, pair.Value[1]));
+        foreach (var go in all)
+            foreach (var b in go.GetComponents<MonoBehaviour>())
+                foreach (var f in b.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+                    if ((f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform)) && f.GetValue(b) == null)
+                    {
+                        var target = Lookup(all, f.Name);
+                        if (target) SetField(b, f.Name, target);
+                    }
+        foreach (var item in buttons)
+        {
+            string method = item.SendMessageOnClickMethodName;
+            item.sendMessageTarget = all.Concat(Engine.SceneObjects()).FirstOrDefault(g => g.GetComponents<MonoBehaviour>().Any(b =>
+                b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null));
+            if (!item.sendMessageTarget) Console.WriteLine("table: no script has " + method);
+        }
+        foreach (var p in prefabs) Resources.Register(p.name, p);
+        return all;
+    }
+
+    static Vector3 V(float[] f) { return new Vector3(f[0], f[1], f.Length > 2 ? f[2] : 0); }
+    static T Add<T>(GameObject go) where T : Component { return go.GetComponent<T>() ?? go.AddComponent<T>(); }
+
+    static GameObject Lookup(List<GameObject> all, string name)
+    {
+        return all.FirstOrDefault(g => g.name == name) ?? Engine.SceneObjects().FirstOrDefault(g => g.name == name);
+    }
+
+    static void SetField(Component c, string field, GameObject target)
+    {
+        var f = c.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+        f.SetValue(c, f.FieldType == typeof(Transform) ? (object)target.transform : target);
+    }
+
+    static GameObject Node(Dictionary<string, GameObject> made, string path)
+    {
+        GameObject go;
+        if (made.TryGetValue(path, out go)) return go;
+        int cut = path.LastIndexOf('/');
+        go = new GameObject(path.Substring(cut + 1));
+        if (cut > 0)
+        {
+            go.transform.parent = Node(made, path.Substring(0, cut)).transform;
+            go.transform.localPosition = Vector3.zero;
+            go.transform.localRotation = Quaternion.identity;
+            go.transform.localScale = Vector3.one;
+        }
+        return made[path] = go;
+    }
+}

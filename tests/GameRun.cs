@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>One game started through the host, from a fresh save (or the given one), its output captured.</summary>
+public sealed class GameRun : IDisposable
+{
+    // ToolXML caches the save path, so every test of a run shares one folder.
+    static readonly string Folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+    static readonly TextWriter Console0 = Console.Out;
+    readonly StringWriter output = new StringWriter();
+
+    public GameRun(string save = null)
+    {
+        Directory.CreateDirectory(Folder);
+        string file = Path.Combine(Folder, "userinfo.xml");
+        File.Delete(file);
+        if (save != null) File.WriteAllText(file, save);
+        Console.SetOut(output);
+        Player.Boot(Folder);
+    }
+
+    public string Output { get { return output.ToString(); } }
+
+    /// <summary>Runs host commands and returns what they printed.</summary>
+    public string Run(params string[] commands)
+    {
+        int from = output.GetStringBuilder().Length;
+        foreach (string c in commands) Player.Run(c);
+        return output.ToString().Substring(from);
+    }
+
+    public string Save(string key) { return ToolXML.ReadXml(key); }
+    public void Set(string key, int value) { ToolXML.UpdateFreeXml(key, value); }
+    public GameObject Get(string name) { return Player.Get(name); }
+
+    public void Dispose() { Console.SetOut(Console0); }
+}
