@@ -4,10 +4,11 @@
 // A table has one object a line: its path (parents are made as needed), then any of
 //   off            the object starts inactive        @x,y,z   local position     *x,y,z or *s  local scale
 //   #w,h           a renderer with that sprite size   sp:NAME  tk2dSprite         sl:NAME       tk2dSlicedSprite
-//   t:TEXT         tk2dTextMesh (_ is a space)        tag:TAG  the tag            +Type         a component (script or engine part)
+//   t:TEXT         tk2dTextMesh                  tag:TAG  the tag            +Type         a component (script or engine part)
 //   b or b:Method  a button (tk2dUIItem) that sends Method, or the object's own name, to the script that has it
 //   i              a button with no message           prefab   the root is a prefab asset for Resources.Load
-//   =field:NAME    the last added script's field is wired to the object NAME
+//   =field:VALUE   the last added script's field is wired to the object VALUE, or set to the number VALUE
+// A ~ in a name or text is a space.
 // Public GameObject/Transform fields left empty are wired to the scene's object of the same name.
 using System;
 using System.Collections.Generic;
@@ -23,6 +24,50 @@ public static partial class Scenes
         { "boot", @"
 GameSound +AudioSource
 FontTransform +FontTransform" },
+        { "index", @"
+Main~Camera tag:MainCamera +Camera +Index1 +Demo
+tk2dUIAudioManager +AudioSource +tk2dUIAudioManager
+bg off
+bg/ClearData b
+bg/showHide b
+soudOff @0,0,10
+SoudCheck b
+beginOnce b
+tishi @-2,24,3
+tishi/kaiqi b
+tishi/showHide b
+tishi2 off
+tishi2/zhifuGold b
+tishi2/showHide b
+tishi3 off
+tishi3/PayMoney b
+tishi3/showHide b
+shengcun sl:UI-4
+showFlase b
+shop sl:UI-3 b
+shopPint off
+shopPint/close b
+quit off
+quit/Quit b
+quit/showHide b
+chongzhi off
+chongzhi/cz1 i @0,0,1
+chongzhi/cz2 i @0,0,1
+chongzhi/cz3 i @0,0,1
+chongzhi/cz4 i @0,0,1
+chongzhi/Submit b
+black off
+Loading off +LoadingEff =rodSpeed:100
+Loading/t1 @0,40,0
+Loading/t2
+pop off @0,0,-4
+ShowShare b
+sharePint off
+sharePint/share b
+sharePint/userFalse b
+shareOk off
+shareOk/userFalse b
+suofang b" },
     };
 
     public static void Build(string scene)
@@ -56,7 +101,7 @@ FontTransform +FontTransform" },
                 else if (a[0] == '#') { var f = Floats(a.Substring(1)); Add<Renderer>(go).size = new Vector2(f[0], f[1]); }
                 else if (a.StartsWith("sp:")) Add<tk2dSprite>(go).spriteName = a.Substring(3);
                 else if (a.StartsWith("sl:")) Add<tk2dSlicedSprite>(go).spriteName = a.Substring(3);
-                else if (a.StartsWith("t:")) Add<tk2dTextMesh>(go).text = a.Substring(2).Replace('_', ' ');
+                else if (a.StartsWith("t:")) Add<tk2dTextMesh>(go).text = a.Substring(2).Replace('~', ' ');
                 else if (a.StartsWith("tag:")) go.tag = a.Substring(4);
                 else if (a == "i") Add<tk2dUIItem>(go);
                 else if (a == "b" || a.StartsWith("b:"))
@@ -71,14 +116,14 @@ FontTransform +FontTransform" },
             }
         }
         var all = made.Values.ToList();
-        foreach (var pair in wires) SetField(pair.Key, pair.Value[0], Lookup(all, pair.Value[1]));
+        foreach (var pair in wires) SetField(pair.Key, pair.Value[0], pair.Value[1], all);
         foreach (var go in all)
             foreach (var b in go.GetComponents<MonoBehaviour>())
                 foreach (var f in b.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
                     if ((f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform)) && f.GetValue(b) == null)
                     {
                         var target = Lookup(all, f.Name);
-                        if (target) SetField(b, f.Name, target);
+                        if (target) SetField(b, f.Name, f.Name, all);
                     }
         foreach (var item in buttons)
         {
@@ -99,10 +144,12 @@ FontTransform +FontTransform" },
         return all.FirstOrDefault(g => g.name == name) ?? Engine.SceneObjects().FirstOrDefault(g => g.name == name);
     }
 
-    static void SetField(Component c, string field, GameObject target)
+    static void SetField(Component c, string field, string value, List<GameObject> all)
     {
         var f = c.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-        f.SetValue(c, f.FieldType == typeof(Transform) ? (object)target.transform : target);
+        if (f.FieldType == typeof(GameObject)) f.SetValue(c, Lookup(all, value));
+        else if (f.FieldType == typeof(Transform)) f.SetValue(c, Lookup(all, value).transform);
+        else f.SetValue(c, Convert.ChangeType(value, f.FieldType, CultureInfo.InvariantCulture));
     }
 
     static GameObject Node(Dictionary<string, GameObject> made, string path)
@@ -110,7 +157,7 @@ FontTransform +FontTransform" },
         GameObject go;
         if (made.TryGetValue(path, out go)) return go;
         int cut = path.LastIndexOf('/');
-        go = new GameObject(path.Substring(cut + 1));
+        go = new GameObject(path.Substring(cut + 1).Replace('~', ' '));
         if (cut > 0)
         {
             go.transform.parent = Node(made, path.Substring(0, cut)).transform;

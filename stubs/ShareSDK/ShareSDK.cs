@@ -42,6 +42,10 @@ namespace cn.sharesdk.unity3d
 
     public static class MiniJSON
     {
-        public static string jsonEncode(object json) { return System.Text.Json.JsonSerializer.Serialize(json); }
+        static readonly System.Text.Json.JsonSerializerOptions options = new System.Text.Json.JsonSerializerOptions
+        {
+            Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping
+        };
+        public static string jsonEncode(object json) { return System.Text.Json.JsonSerializer.Serialize(json, options); }
     }
 }
