@@ -30,6 +30,7 @@ public static class Player
         Application.persistentDataPath = saveFolder;
         Resources.folder = Path.Combine(AppContext.BaseDirectory, "Resources");
         Engine.SceneBuilder = Scenes.Build;
+        Scenes.Build("prefabs");
         Scenes.Build("boot");
     }
 

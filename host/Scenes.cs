@@ -21,6 +21,29 @@ public static partial class Scenes
 {
     static readonly Dictionary<string, string> tables = new Dictionary<string, string>
     {
+        // Prefab assets, built once at the start.
+        { "prefabs", @"
+xiaoguan prefab sp:xiao1-1 i
+xiaoguan/lock @0,0,-1
+xiaoguan/text t:1
+xiaoguan/xing1 @-10,-10,0.1
+xiaoguan/xing2 @0,-10,0.1
+xiaoguan/xing3 @10,-10,0.1
+lieban prefab sp:lieban
+piaoyi prefab sp:piaoyi
+piaoban prefab sp:piaoban
+fanban1 prefab sp:fanban1
+fanban2 prefab sp:fanban2
+jianban1 prefab sp:jianban1
+jianban2 prefab sp:jianban2
+tanban prefab sp:tanban
+youban prefab sp:youban
+dianliu prefab sp:dianliu
+chuansong prefab sp:chuansong
+yunduo prefab sp:yunduo
+hide prefab sp:hide
+duanmu prefab sp:duanmu
+xianjing prefab sp:xianjing" },
         { "boot", @"
 GameSound +AudioSource
 FontTransform +FontTransform" },
@@ -68,6 +91,152 @@ sharePint/userFalse b
 shareOk off
 shareOk/userFalse b
 suofang b" },
+        { "daguanaka", @"
+Main~Camera tag:MainCamera +Camera
+tk2dUIAudioManager +AudioSource +tk2dUIAudioManager
+GameObject
+arrow +shopScript
+arrow2
+UI
+UI/daguan1 i
+UI/daguan2 i
+UI/daguan3 i
+UI/daguan4 i
+UI/zhezhao2
+UI/zhezhao3
+UI/zhezhao4
+UI/num1/TextMesh t:0
+UI/num2 off
+UI/num2/TextMesh t:0
+UI/num3 off
+UI/num3/TextMesh t:0
+UI/xiaoguan @200,0,0 +selectIndex
+UI/backDaguan b
+pages @0,-100,0
+pages/page1 sp:page
+pages/page2 sp:page @20,0,0
+pages/page3 sp:page @40,0,0
+g @0,0,10
+g/picture sp:g1-2
+timeCube
+Loading off +LoadingEff =rodSpeed:100
+Loading/t1 @0,40,0
+Loading/t2
+backIndex b
+selectUI b
+selectGuan b
+Tishi b
+LookStar b
+libaoUI
+libaoUI/openlibao b
+tishi off
+tishi/Tishihide b
+poin off
+poin/PayPass b
+poin/PointDown b
+poin1 off
+poin2 off
+newMap off
+newMap/PointDown b
+libao off
+libao/getlibao b
+libao/PointDown b
+lookover off
+lookover/LookOver b
+black off
+chongzhi off
+chongzhi/cz1 i @0,0,1
+chongzhi/cz2 i @0,0,1
+chongzhi/cz3 i @0,0,1
+chongzhi/cz4 i @0,0,1
+chongzhi/Submit b
+pop off" },
+        { "UI_shop", @"
+Main~Camera tag:MainCamera +Camera
+tk2dUIAudioManager +AudioSource +tk2dUIAudioManager
+shop +jiNeng +buttonEvent
+userGold t:0
+moveDiv
+moveDiv/hudun
+moveDiv/hudun/price b:hudunDown +BoxCollider
+moveDiv/hudun/onekey1 i +BoxCollider
+moveDiv/citie @0,-100,0
+moveDiv/citie/price b:citieDown +BoxCollider
+moveDiv/citie/onekey2 i +BoxCollider
+moveDiv/xingyun @0,-200,0
+moveDiv/xingyun/price b:xingyunDown +BoxCollider
+moveDiv/xingyun/onekey3 i +BoxCollider
+moveDiv/shalou @0,-300,0
+moveDiv/shalou/price b:shalouDown +BoxCollider
+moveDiv/shalou/onekey4 i +BoxCollider
+moveDiv/minjie @0,-400,0
+moveDiv/minjie/price b:minjieDown +BoxCollider
+moveDiv/minjie/onekey5 i +BoxCollider
+moveDiv/hudun/hudun1 @20,0,0
+moveDiv/hudun/hudun2 @40,0,0
+moveDiv/hudun/hudun3 @60,0,0
+moveDiv/hudun/hudun4 @80,0,0
+moveDiv/hudun/hudun5 @100,0,0
+moveDiv/citie/citie1 @20,0,0
+moveDiv/citie/citie2 @40,0,0
+moveDiv/citie/citie3 @60,0,0
+moveDiv/citie/citie4 @80,0,0
+moveDiv/citie/citie5 @100,0,0
+moveDiv/xingyun/xingyun1 @20,0,0
+moveDiv/xingyun/xingyun2 @40,0,0
+moveDiv/xingyun/xingyun3 @60,0,0
+moveDiv/xingyun/xingyun4 @80,0,0
+moveDiv/xingyun/xingyun5 @100,0,0
+moveDiv/shalou/shalou1 @20,0,0
+moveDiv/shalou/shalou2 @40,0,0
+moveDiv/shalou/shalou3 @60,0,0
+moveDiv/shalou/shalou4 @80,0,0
+moveDiv/shalou/shalou5 @100,0,0
+moveDiv/minjie/minjie1 @20,0,0
+moveDiv/minjie/minjie2 @40,0,0
+moveDiv/minjie/minjie3 @60,0,0
+moveDiv/minjie/minjie4 @80,0,0
+moveDiv/minjie/minjie5 @100,0,0
+moveDiv/huojuDown b
+moveDiv/shijianDown b
+moveDiv/huoyanDown b
+moveDiv/daliwanDown b
+moveDiv/huojuText t:0
+moveDiv/shijianText t:0
+moveDiv/huoyanText t:0
+moveDiv/daliwanText t:0
+moveDiv/gold_1 t:30
+moveDiv/gold_2 t:30
+moveDiv/gold_3 t:42
+moveDiv/gold_4 t:51
+moveDiv/gold_5 t:60
+moveDiv/gold_6 t:68
+moveDiv/gold_7 t:88
+moveDiv/gold_8 t:78
+moveDiv/gold_9 t:98
+Right b
+Left b
+showPage b
+ShowShare b
+backIndex b
+chongzhi @0,-10,10
+chongzhi/cz1 i @0,0,1
+chongzhi/cz2 i @0,0,1
+chongzhi/cz3 i @0,0,1
+chongzhi/cz4 i @0,0,1
+chongzhi/Submit b
+chongzhi/hide b
+lackGold off
+lackGold/userTrue b
+lackGold/userFalse b
+onkeyUp off
+onkeyUp/OneKeyUp b
+onkeyUp/userFalse b
+sharePint off
+sharePint/userFalse b
+shareOk off
+black off
+pop off sp:pop2" },
     };
 
     public static void Build(string scene)

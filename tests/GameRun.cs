@@ -23,6 +23,22 @@ public sealed class GameRun : IDisposable
         Player.Boot(Folder);
     }
 
+    /// <summary>Boots to "index" with the given save values set before its scripts start.</summary>
+    public static GameRun Menu(params (string key, int value)[] save)
+    {
+        var run = new GameRun();
+        run.Run("frames 1");
+        foreach (var s in save) run.Set(s.key, s.value);
+        run.Run("frames 2");
+        return run;
+    }
+
+    /// <summary>Records stars for the next levels of a chapter, as a level end does.</summary>
+    public void Stars(int chapter, params int[] stars)
+    {
+        foreach (int n in stars) ToolXML.UpdateXing(chapter.ToString(), n, "add", 0);
+    }
+
     public string Output { get { return output.ToString(); } }
 
     /// <summary>Runs host commands and returns what they printed.</summary>

@@ -6,20 +6,10 @@ using Xunit;
 
 public class IndexTests
 {
-    /// <summary>Boots to "index" with the given save values set before its scripts start.</summary>
-    static GameRun Menu(params (string key, int value)[] save)
-    {
-        var run = new GameRun();
-        run.Run("frames 1");
-        foreach (var s in save) run.Set(s.key, s.value);
-        run.Run("frames 2");
-        return run;
-    }
-
     [Fact]
     public void J2_ClearDataRewritesTheSaveWithItsOwnValues()
     {
-        using (var run = Menu())
+        using (var run = GameRun.Menu())
         {
             run.Run("tap suofang", "frames 1", "tap ClearData");
             Assert.Equal("500", run.Save("jinbi"));
@@ -31,7 +21,7 @@ public class IndexTests
     [Fact]
     public void J3_SoundSwitchesOffAndOnAndIsHonouredAtStart()
     {
-        using (var run = Menu())
+        using (var run = GameRun.Menu())
         {
             var music = run.Get("GameSound").GetComponent<AudioSource>();
             Assert.True(music.isPlaying);
@@ -53,7 +43,7 @@ public class IndexTests
     [Fact]
     public void J4_StartShowsLoadingAndOpensTheChapters()
     {
-        using (var run = Menu(("xuanguan", 3)))
+        using (var run = GameRun.Menu(("xuanguan", 3)))
         {
             string printed = run.Run("tap beginOnce", "frames 1", "show Loading", "frames 10");
             Assert.Contains("Loading active=True", printed);
@@ -65,19 +55,19 @@ public class IndexTests
     [Fact]
     public void J5_SurvivalEntryShowsTheLockThenSpendsTwentyGold()
     {
-        using (var run = Menu())
+        using (var run = GameRun.Menu())
         {
             run.Run("tap showFlase", "frames 1");
             Assert.Equal(-10, run.Get("tishi").transform.localPosition.z);
             Assert.False(run.Get("tishi2").activeSelf);
         }
-        using (var run = Menu(("fufei3", 1), ("jinbi", 19)))
+        using (var run = GameRun.Menu(("fufei3", 1), ("jinbi", 19)))
         {
             run.Run("tap showFlase", "tap zhifuGold", "frames 1");
             Assert.True(run.Get("chongzhi").activeSelf);
             Assert.Equal("19", run.Save("jinbi"));
         }
-        using (var run = Menu(("pass", 1)))
+        using (var run = GameRun.Menu(("pass", 1)))
         {
             string printed = run.Run("tap showFlase", "tap zhifuGold", "frames 1");
             Assert.Contains("scene shengcun", printed);
@@ -88,7 +78,7 @@ public class IndexTests
     [Fact]
     public void J6_J38_SurvivalUnlockIsPaidOnlyOnAPaidAnswer()
     {
-        using (var run = Menu())
+        using (var run = GameRun.Menu())
         {
             run.Run("tap showFlase", "tap kaiqi", "frames 1", "tap PayMoney");
             Assert.Equal("PAY_CODE_05", Activity.Orders[Activity.Orders.Count - 1]);
@@ -105,7 +95,7 @@ public class IndexTests
     [Fact]
     public void J7_RechargePicksAPlanAndAddsItsGoldOnlyWhenPaid()
     {
-        using (var run = Menu(("pass", 1), ("jinbi", 0)))
+        using (var run = GameRun.Menu(("pass", 1), ("jinbi", 0)))
         {
             run.Run("tap showFlase", "tap zhifuGold", "frames 1", "tap cz3");
             Assert.Equal(-1, run.Get("cz3").transform.localPosition.z);
@@ -115,7 +105,7 @@ public class IndexTests
             Assert.Equal("700", run.Save("jinbi"));
             Assert.False(run.Get("chongzhi").activeSelf);
         }
-        using (var run = Menu(("pass", 1), ("jinbi", 0)))
+        using (var run = GameRun.Menu(("pass", 1), ("jinbi", 0)))
         {
             run.Run("tap showFlase", "tap zhifuGold", "frames 1", "tap Submit");
             Assert.Equal("0", run.Save("jinbi"));
@@ -126,21 +116,21 @@ public class IndexTests
     [Fact]
     public void J8_ShopOpensOnlyAfterTheFirstLevel()
     {
-        using (var run = Menu())
+        using (var run = GameRun.Menu())
         {
             run.Run("tap shop", "frames 1");
             Assert.True(run.Get("shopPint").activeSelf);
             run.Run("tap close", "frames 1");
             Assert.False(run.Get("shopPint").activeSelf);
         }
-        using (var run = Menu(("guanka", 1), ("fufei2", 1)))
+        using (var run = GameRun.Menu(("guanka", 1), ("fufei2", 1)))
             Assert.Contains("scene UI_shop", run.Run("tap shop", "frames 1"));
     }
 
     [Fact]
     public void J9_ASuccessfulSharePaysOncePerPlatform()
     {
-        using (var run = Menu())
+        using (var run = GameRun.Menu())
         {
             run.Run("tap ShowShare", "frames 1");
             Assert.True(run.Get("sharePint").activeSelf);
@@ -158,7 +148,7 @@ public class IndexTests
     [Fact]
     public void J9_AFailedOrCancelledSharePaysNothing()
     {
-        using (var run = Menu())
+        using (var run = GameRun.Menu())
         {
             ShareSDK.AnswerNext(ResponseState.Fail);
             Assert.Contains("fail! error code", run.Run("tap ShowShare", "tap share"));
@@ -172,7 +162,7 @@ public class IndexTests
     [Fact]
     public void J10_BackKeyShowsQuitAndQuitEndsTheGame()
     {
-        using (var run = Menu())
+        using (var run = GameRun.Menu())
         {
             run.Run("key Escape down", "frames 1", "key Escape up");
             Assert.True(run.Get("quit").activeSelf);
@@ -187,7 +177,7 @@ public class IndexTests
     [Fact]
     public void J11_AReturningPlayerSeesThePopOnce()
     {
-        using (var run = Menu(("guanka", 2)))
+        using (var run = GameRun.Menu(("guanka", 2)))
         {
             Assert.Equal("1", run.Save("fufei2"));
             run.Run("frames 30");

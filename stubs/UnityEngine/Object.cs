@@ -114,11 +114,13 @@ namespace UnityEngine
         {
             if (name.Contains("/"))
             {
+                // A leading / starts at a root; otherwise the path may start at any object.
                 string[] parts = name.Trim('/').Split('/');
-                foreach (var r in Engine.roots.ToList())
+                var starts = name.StartsWith("/") ? Engine.roots.ToList() : Engine.SceneObjects();
+                foreach (var r in starts)
                     if (r.name == parts[0] && r.activeInHierarchy)
                     {
-                        Transform t = parts.Length == 1 ? r.transform : r.transform.Find(string.Join("/", parts.Skip(1)));
+                        Transform t = r.transform.Find(string.Join("/", parts.Skip(1)));
                         if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
                     }
                 return null;
