@@ -7,6 +7,7 @@
 //   t:TEXT         tk2dTextMesh                  tag:TAG  the tag            +Type         a component (script or engine part)
 //   b or b:Method  a button (tk2dUIItem) that sends Method, or the object's own name, to the script that has it
 //   i              a button with no message           prefab   the root is a prefab asset for Resources.Load
+//   on:NAME        a button that shows the object NAME ^x,y,z   local rotation     hid           the renderer starts hidden
 //   =field:VALUE   the last added script's field is wired to the object VALUE, or set to the number VALUE
 // A ~ in a name or text is a space.
 // Public GameObject/Transform fields left empty are wired to the scene's object of the same name.
@@ -30,20 +31,52 @@ xiaoguan/xing1 @-10,-10,0.1
 xiaoguan/xing2 @0,-10,0.1
 xiaoguan/xing3 @10,-10,0.1
 lieban prefab sp:lieban
-piaoyi prefab sp:piaoyi
-piaoban prefab sp:piaoban
 fanban1 prefab sp:fanban1
 fanban2 prefab sp:fanban2
-jianban1 prefab sp:jianban1
-jianban2 prefab sp:jianban2
-tanban prefab sp:tanban
-youban prefab sp:youban
-dianliu prefab sp:dianliu
-chuansong prefab sp:chuansong
-yunduo prefab sp:yunduo
-hide prefab sp:hide
 duanmu prefab sp:duanmu
-xianjing prefab sp:xianjing" },
+tiaoban prefab sp:tiaotai1 #160,30
+arrow prefab sp:arrow #40,40 tag:arrow +BoxCollider +ArrowEff
+dan prefab sp:dan #50,50 tag:dan +BoxCollider +tk2dSpriteAnimator
+dan/light sp:light
+dan/light/shine sp:shine
+jinbi prefab sp:jinbi #50,50 tag:coin +BoxCollider +tk2dSpriteAnimator
+baoshi prefab sp:caizhi-1 #10,10
+zuanshi prefab sp:zuanshi #80,80 tag:zuanshi +BoxCollider +tk2dSpriteAnimator
+du prefab sp:du #50,50 tag:du +BoxCollider
+citie prefab sp:citie #50,50 tag:citie +BoxCollider +tk2dSpriteAnimator
+san prefab sp:san #50,50 tag:san +BoxCollider
+qiqiu prefab sp:qiqiu #50,50 tag:qiu +BoxCollider
+dunpai prefab sp:dunpai #50,50 tag:dunpai +BoxCollider
+star3 prefab sp:star3 #10,10
+kulou prefab sp:kulou
+aijiBG1 prefab sp:aijiBG1
+aijiBG2 prefab sp:aijiBG2
+gubaoBG prefab sp:gubaoBG
+jinglBG prefab sp:jinglBG
+piaoyi prefab sp:piaoyi #160,30 tag:piaoyi
+piaoyi/yan +tk2dSpriteAnimator
+piaoban prefab sp:piaoban #160,30
+piaoban/lun sp:lun
+jianban1 prefab sp:jianban #160,30
+jianban1/ci sp:jianban_1 #160,20 @0,25,0 tag:jianci +BoxCollider
+jianban2 prefab sp:jianban #160,30
+jianban2/ci sp:jianban_1 #160,20 @0,25,0 tag:jianci +BoxCollider
+tanban prefab sp:tanban #160,30 tag:tanban
+tanban/tanban-1 sp:tanhuang @1.5,20,1
+youban prefab sp:youban #300,30
+youban/tanban-1 sp:youban-1
+dianliu prefab sp:dianliu #100,100 +dianliuOn
+dianliu/target off sp:dian #100,100 tag:dian +BoxCollider
+chuansong prefab sp:chuansong #160,30 tag:chuansong
+chuansong/men sp:men
+yunduo prefab sp:yun-1 #160,30 tag:yunduo +yunMove
+yunduo/child1 sp:yun-2
+yunduo/child2 sp:yun-3
+hide prefab sp:hide-1 #160,30 tag:hide
+hide/mark sp:hide-3
+xianjing prefab sp:xianjing #160,30 tag:xianjing +XianJingTouch
+xianjing/board sp:xianjing-1
+xianjing/ci off sp:ci #40,60 tag:jianci +BoxCollider" },
         { "boot", @"
 GameSound +AudioSource
 FontTransform +FontTransform" },
@@ -151,52 +184,106 @@ chongzhi/cz3 i @0,0,1
 chongzhi/cz4 i @0,0,1
 chongzhi/Submit b
 pop off" },
+        { "SuperAge", @"
+GameObject
+bg +BgMove
+beijing +PrefabBrick
+tiaobans
+tiaobans/dimian1 sp:diban1 #320,40 @160,40,5
+tiaobans/dimian2 sp:diban1 #320,40 @480,40,5
+tiaobans/dimian3 sp:diban1 #320,40 @800,40,5
+tiaobans/dimian4 sp:diban1 #320,40 @1120,40,5
+tiaobans/dimian5 sp:diban1 #320,40 @1440,40,5
+tiaobans/dimian6 sp:diban1 #320,40 @1760,40,5
+tiaobans/dimian7 sp:diban1 #320,40 @2080,40,5
+tiaobans/dimian8 sp:diban1 #320,40 @2400,40,5
+baoshis
+jinbis
+test
+zuanshi
+Camera tag:MainCamera @320,-100,-10 +Camera +AudioSource +ObjectLocked =target:role
+role sp:role #80,100 @300,300,1 +BoxCollider +tk2dSpriteAnimator +Control +Gold_Scrip =target:role
+role/san off
+role/yao off
+role/du off
+role/qiu off
+role/huoyan off
+role/userdun off
+yanwu +tk2dSpriteAnimator
+rightDir
+compass sp:compass #40,40 hid +Compass
+time *0,1,1 +timeUi
+timeWarn off
+Time
+quan
+randPoint sp:poin-1
+readys off sp:ready_1 +BasicStartEff
+bag +BoxCollider
+zanting +BoxCollider
+daoju-1 sp:huoju b:method_huoju
+daoju-1/count t:X2
+daoju-2 sp:huoyan b:method_huoyan
+daoju-2/count t:X2
+daoju-3 sp:yao b:method_yao
+daoju-3/count t:X2
+daoju-4 sp:TimeBiao b:method_time
+daoju-4/count t:X2
+newPlay off
+newPlay/playpoint sp:new1
+blk off
+daojuJin off
+skipButt off
+skipButt/skip b
+new2 off
+new4 off
+new5 off
+point_Back off
+point_Back/ComeBack b
+daojuPay off
+daojuPay/addDaoju b
+daojuPay/quitPay b
+black off
+timeFull off +tk2dSpriteAnimator
+ZPlane
+jiesuan off
+jiesuan/jieguo sp:j_1
+jiesuan/next on:zhuanchang
+shoushang off sp:addTime
+shop @0,0,100 +Brush
+" + Upgrades("shop") + @"
+pop off sp:pop2
+lackGold off
+lackGold/userTrue b
+lackGold/userFalse b
+onkeyUp off
+onkeyUp/OneKeyUp b
+onkeyUp/userFalse b
+chongzhi off
+chongzhi/cz1 i @0,0,1
+chongzhi/cz2 i @0,0,1
+chongzhi/cz3 i @0,0,1
+chongzhi/cz4 i @0,0,1
+chongzhi/Submit b
+zhuanchang ^90,0,0 +TranslatEffect
+zhuanchang/leg1
+zhuanchang/leg2
+zhuanchang/leg3
+zhuanchang/leg4
+zhuanchang/leg5
+activate off
+activate/Activate b
+activate/Cancel b
+Loading off
+g @0,0,10
+g/picture sp:g1-2
+timeCube" },
         { "UI_shop", @"
 Main~Camera tag:MainCamera +Camera
 tk2dUIAudioManager +AudioSource +tk2dUIAudioManager
 shop +jiNeng +buttonEvent
 userGold t:0
 moveDiv
-moveDiv/hudun
-moveDiv/hudun/price b:hudunDown +BoxCollider
-moveDiv/hudun/onekey1 i +BoxCollider
-moveDiv/citie @0,-100,0
-moveDiv/citie/price b:citieDown +BoxCollider
-moveDiv/citie/onekey2 i +BoxCollider
-moveDiv/xingyun @0,-200,0
-moveDiv/xingyun/price b:xingyunDown +BoxCollider
-moveDiv/xingyun/onekey3 i +BoxCollider
-moveDiv/shalou @0,-300,0
-moveDiv/shalou/price b:shalouDown +BoxCollider
-moveDiv/shalou/onekey4 i +BoxCollider
-moveDiv/minjie @0,-400,0
-moveDiv/minjie/price b:minjieDown +BoxCollider
-moveDiv/minjie/onekey5 i +BoxCollider
-moveDiv/hudun/hudun1 @20,0,0
-moveDiv/hudun/hudun2 @40,0,0
-moveDiv/hudun/hudun3 @60,0,0
-moveDiv/hudun/hudun4 @80,0,0
-moveDiv/hudun/hudun5 @100,0,0
-moveDiv/citie/citie1 @20,0,0
-moveDiv/citie/citie2 @40,0,0
-moveDiv/citie/citie3 @60,0,0
-moveDiv/citie/citie4 @80,0,0
-moveDiv/citie/citie5 @100,0,0
-moveDiv/xingyun/xingyun1 @20,0,0
-moveDiv/xingyun/xingyun2 @40,0,0
-moveDiv/xingyun/xingyun3 @60,0,0
-moveDiv/xingyun/xingyun4 @80,0,0
-moveDiv/xingyun/xingyun5 @100,0,0
-moveDiv/shalou/shalou1 @20,0,0
-moveDiv/shalou/shalou2 @40,0,0
-moveDiv/shalou/shalou3 @60,0,0
-moveDiv/shalou/shalou4 @80,0,0
-moveDiv/shalou/shalou5 @100,0,0
-moveDiv/minjie/minjie1 @20,0,0
-moveDiv/minjie/minjie2 @40,0,0
-moveDiv/minjie/minjie3 @60,0,0
-moveDiv/minjie/minjie4 @80,0,0
-moveDiv/minjie/minjie5 @100,0,0
+" + Upgrades("moveDiv") + @"
 moveDiv/huojuDown b
 moveDiv/shijianDown b
 moveDiv/huoyanDown b
@@ -205,11 +292,6 @@ moveDiv/huojuText t:0
 moveDiv/shijianText t:0
 moveDiv/huoyanText t:0
 moveDiv/daliwanText t:0
-moveDiv/gold_1 t:30
-moveDiv/gold_2 t:30
-moveDiv/gold_3 t:42
-moveDiv/gold_4 t:51
-moveDiv/gold_5 t:60
 moveDiv/gold_6 t:68
 moveDiv/gold_7 t:88
 moveDiv/gold_8 t:78
@@ -239,6 +321,23 @@ black off
 pop off sp:pop2" },
     };
 
+    /// <summary>The five upgrades under PARENT: a price button (its Down method), the one-key button and the level marks.</summary>
+    static string Upgrades(string parent)
+    {
+        string[] names = { "hudun", "citie", "xingyun", "shalou", "minjie" };
+        var lines = new List<string>();
+        for (int i = 0; i < 5; i++)
+        {
+            string u = parent + "/" + names[i];
+            lines.Add(u + " @0," + (-100 * i) + ",0");
+            lines.Add(u + "/price b:" + names[i] + "Down +BoxCollider");
+            lines.Add(u + "/onekey" + (i + 1) + " i +BoxCollider");
+            for (int n = 1; n <= 5; n++) lines.Add(u + "/" + names[i] + n + " @" + (20 * n) + ",0,0");
+            lines.Add(parent + "/gold_" + (i + 1) + " t:" + new[] { 30, 30, 42, 51, 60 }[i]);
+        }
+        return string.Join("\n", lines);
+    }
+
     public static void Build(string scene)
     {
         string table;
@@ -255,6 +354,7 @@ pop off sp:pop2" },
         var buttons = new List<tk2dUIItem>();
         var wires = new List<KeyValuePair<Component, string[]>>();
         var prefabs = new List<GameObject>();
+        var shows = new List<KeyValuePair<tk2dUIItem, string>>();
         foreach (string raw in table.Split('\n'))
         {
             string[] w = raw.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -267,7 +367,11 @@ pop off sp:pop2" },
                 else if (a == "prefab") prefabs.Add(go);
                 else if (a[0] == '@') go.transform.localPosition = V(Floats(a.Substring(1)));
                 else if (a[0] == '*') { var f = Floats(a.Substring(1)); go.transform.localScale = f.Length == 1 ? Vector3.one * f[0] : V(f); }
+                else if (a[0] == '^') go.transform.localEulerAngles = V(Floats(a.Substring(1)));
                 else if (a[0] == '#') { var f = Floats(a.Substring(1)); Add<Renderer>(go).size = new Vector2(f[0], f[1]); }
+                else if (a == "hid") go.GetComponent<Renderer>().enabled = false;
+                else if (a.StartsWith("on:")) shows.Add(new KeyValuePair<tk2dUIItem, string>(Add<tk2dUIItem>(go), a.Substring(3)));
+
                 else if (a.StartsWith("sp:")) Add<tk2dSprite>(go).spriteName = a.Substring(3);
                 else if (a.StartsWith("sl:")) Add<tk2dSlicedSprite>(go).spriteName = a.Substring(3);
                 else if (a.StartsWith("t:")) Add<tk2dTextMesh>(go).text = a.Substring(2).Replace('~', ' ');
@@ -300,6 +404,11 @@ pop off sp:pop2" },
             item.sendMessageTarget = all.Concat(Engine.SceneObjects()).FirstOrDefault(g => g.GetComponents<MonoBehaviour>().Any(b =>
                 b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null));
             if (!item.sendMessageTarget) Console.WriteLine("table: no script has " + method);
+        }
+        foreach (var pair in shows)
+        {
+            GameObject target = Lookup(all, pair.Value);
+            pair.Key.OnClickUIItem += clicked => target.SetActive(true);
         }
         foreach (var p in prefabs) Resources.Register(p.name, p);
         return all;

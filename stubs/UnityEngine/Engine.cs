@@ -55,6 +55,16 @@ namespace UnityEngine
 
         // ---- calling scripts -------------------------------------------------------------------------
 
+        static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+
+        static MethodInfo Method(Type type, string name)
+        {
+            var key = new KeyValuePair<Type, string>(type, name);
+            MethodInfo m;
+            if (!methods.TryGetValue(key, out m)) methods[key] = m = Method(type, name, 1);
+            return m;
+        }
+
         static MethodInfo Method(Type type, string name, int args)
         {
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -66,11 +76,11 @@ namespace UnityEngine
             return null;
         }
 
-        internal static bool Has(MonoBehaviour b, string name) { return Method(b.GetType(), name, 1) != null; }
+        internal static bool Has(MonoBehaviour b, string name) { return Method(b.GetType(), name) != null; }
 
         internal static object Invoke(MonoBehaviour b, string name, object value)
         {
-            var m = Method(b.GetType(), name, 1);
+            var m = Method(b.GetType(), name);
             if (m == null) return null;
             return m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value });
         }
