@@ -93,7 +93,9 @@ public static class Player
     /// <summary>An object of the scene by name or path, active ones first.</summary>
     public static GameObject Get(string name)
     {
-        return GameObject.Find(name) ?? Engine.SceneObjects().FirstOrDefault(g => g.name == name);
+        string[] path = name.Split(new[] { '/' }, 2);
+        return GameObject.Find(name) ?? Engine.SceneObjects().Where(g => g.name == path[0])
+            .Select(g => path.Length == 1 ? g.transform : g.transform.Find(path[1])).Where(t => t != null).Select(t => t.gameObject).FirstOrDefault();
     }
 
     public static string Show(string name)

@@ -208,6 +208,9 @@ public class Gold_Scrip : MonoBehaviour {
 			if (xuanguan == int.Parse (guanka) + 1) {
 				ToolXML.UpdateXml ("guanka", 1);
 			} 
+			// The eggs found are the level's stars: a new level adds them, a replay keeps the best.
+			int level = int.Parse (arr [7]);
+			ToolXML.UpdateXing (arr [8], dan, level == ToolXML.ReadXing (arr [8]).Length ? "add" : "update", level);
 		
 		}else if (collider.tag == "jianci") {
 			// Spikes hurt only while the role is falling or standing, and the shield blocks them.

@@ -33,6 +33,41 @@ public sealed class GameRun : IDisposable
         return run;
     }
 
+    /// <summary>Boots, then loads the level scene for the chapter and level, as selectIndex does.</summary>
+    public static GameRun Level(int chapter, int level, params (string key, int value)[] save)
+    {
+        var run = Menu(save);
+        run.Set("daguan", chapter);
+        run.Set("xuanguan", level);
+        Application.LoadLevel("SuperAge");
+        run.Run("frames 1");
+        return run;
+    }
+
+    public Control Role { get { return Get("role").GetComponent<Control>(); } }
+
+    /// <summary>Runs the opening until play starts.</summary>
+    public void Play()
+    {
+        for (int i = 0; i < 800 && !(Role.readyState == 1 && Role.findJewel == 3); i++) Player.Frames(1);
+        Assert.Equal(1, Role.readyState);
+    }
+
+    /// <summary>Puts the role just above an object and lets it fall onto it.</summary>
+    public void LandOn(GameObject floor, int frames = 12)
+    {
+        Role.ySpeed = 0;
+        Get("role").transform.localPosition = floor.transform.localPosition + new Vector3(0, 60, -4);
+        Player.Frames(frames);
+    }
+
+    /// <summary>Moves an object onto the role, so that the next fixed step touches it.</summary>
+    public void Touch(GameObject item, int frames = 2)
+    {
+        item.transform.position = Get("role").transform.position;
+        Player.Frames(frames);
+    }
+
     /// <summary>Records stars for the next levels of a chapter, as a level end does.</summary>
     public void Stars(int chapter, params int[] stars)
     {

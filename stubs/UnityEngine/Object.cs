@@ -96,6 +96,9 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(t);
             c.gameObject = this;
+            // The engine's serializer gives a script's public strings an empty value, never null.
+            foreach (var f in t.GetFields(BindingFlags.Public | BindingFlags.Instance))
+                if (f.FieldType == typeof(string) && f.GetValue(c) == null) f.SetValue(c, "");
             components.Add(c);
             if (activeInHierarchy) Engine.Awake(c);
             return c;
