@@ -53,11 +53,20 @@ public static class Player
                 case "tilt": Input.acceleration = new Vector3(float.Parse(w[1]), 0, 0); break;
                 case "drag": Drag(float.Parse(w[1]), float.Parse(w[2])); break;
                 case "show": Console.WriteLine(Show(w[1])); break;
+                case "focus": Focus(w[1] == "true"); break;
                 case "save": Console.WriteLine(File.ReadAllText(Path.Combine(SaveFolder, "userinfo.xml"))); break;
                 default: Console.WriteLine("unknown command: " + w[0]); break;
             }
         }
         catch (Exception e) { Console.WriteLine("error: " + e.Message); }
+    }
+
+    /// <summary>The app loses (false) or regains (true) the screen, as a phone's home key does.</summary>
+    public static void Focus(bool focus)
+    {
+        if (!focus) Engine.Broadcast("OnApplicationFocus", false);
+        Engine.Broadcast("OnApplicationPause", !focus);
+        if (focus) Engine.Broadcast("OnApplicationFocus", true);
     }
 
     /// <summary>A click on the tk2dUIItem of the active object NAME, when its button takes clicks.</summary>

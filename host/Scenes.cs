@@ -76,7 +76,10 @@ hide prefab sp:hide-1 #160,30 tag:hide
 hide/mark sp:hide-3
 xianjing prefab sp:xianjing #160,30 tag:xianjing +XianJingTouch
 xianjing/board sp:xianjing-1
-xianjing/ci off sp:ci #40,60 tag:jianci +BoxCollider" },
+xianjing/ci off sp:ci #40,60 tag:jianci +BoxCollider
+tempStar prefab sp:star1 #40,40 tag:star +BoxCollider +tk2dSpriteAnimator
+xing prefab sp:bg1 +liuxing
+" + TempStars() + @"" },
         { "boot", @"
 GameSound +AudioSource
 FontTransform +FontTransform" },
@@ -277,6 +280,55 @@ Loading off
 g @0,0,10
 g/picture sp:g1-2
 timeCube" },
+        { "shengcun", @"
+GameObject
+tk2dUIAudioManager +AudioSource +tk2dUIAudioManager
+bgGrounds
+bgGrounds/bgGround
+bgGrounds/bgGround/bg sp:bg @0,0,20
+bg3
+bg3/bgz sp:bg3-1 @0,1000,30 +BgMove
+liuxing1
+tiaobans
+tiaobans/ban1 sp:tiaoban #160,30 @0,-150,0
+tiaobans/ban2 sp:tiaoban #160,30 @200,600,0
+stars
+daojus
+AIs
+rightDir
+role sp:role #80,100 @0,0,-1 +BoxCollider +tk2dSpriteAnimator +Control1
+role/san off +AudioSource
+role/yao off
+role/du off
+role/qiu off
+role/huoyan off
+role/userdun off
+Camera tag:MainCamera @0,0,-80 +Camera +ShengCunCameraLocked =target:role
+starCount t:0
+startEff sp:ready_1 +StartEff
+hint sp:alive-point0 +TxtEff
+ready off
+buttons +ShengCunButtonEvent
+again b
+backIndex b
+begin b
+quitPay b
+tishi1 off
+tishi1/shi b
+tishi1/fou b
+stop off
+stop/begin b
+black off
+jiesuan off
+jiesuan/text1 t:0
+jiesuan/text2 t:0
+jiesuan/backIndex b
+chongzhi off
+chongzhi/cz1 i @0,0,1
+chongzhi/cz2 i @0,0,1
+chongzhi/cz3 i @0,0,1
+chongzhi/cz4 i @0,0,1
+chongzhi/Submit b" },
         { "UI_shop", @"
 Main~Camera tag:MainCamera +Camera
 tk2dUIAudioManager +AudioSource +tk2dUIAudioManager
@@ -334,6 +386,19 @@ pop off sp:pop2" },
             lines.Add(u + "/onekey" + (i + 1) + " i +BoxCollider");
             for (int n = 1; n <= 5; n++) lines.Add(u + "/" + names[i] + n + " @" + (20 * n) + ",0,0");
             lines.Add(parent + "/gold_" + (i + 1) + " t:" + new[] { 30, 30, 42, 51, 60 }[i]);
+        }
+        return string.Join("\n", lines);
+    }
+
+    /// <summary>The survival's temporary platforms tempStar0..16: each a row of three stars.</summary>
+    static string TempStars()
+    {
+        var lines = new List<string>();
+        for (int i = 0; i < 17; i++)
+        {
+            lines.Add("tempStar" + i + " prefab");
+            for (int k = 0; k < 3; k++)
+                lines.Add("tempStar" + i + "/star" + k + " sp:star1 #40,40 @" + (60 * k) + ",0,0 tag:star +BoxCollider +tk2dSpriteAnimator");
         }
         return string.Join("\n", lines);
     }

@@ -721,11 +721,11 @@ public class Control1 : MonoBehaviour {
 					temp_x=-1;
 				}
 
-				tempStar_x=(585-tempWide[ran_star-1])*temp_x/2;
+				tempStar_x=(585-tempWide[ran_star])*temp_x/2;
 
 				temp.transform.position=new Vector3(-90+tempStar_x,starHight,0);
 				temp.transform.parent=GameObject.Find("stars").transform;
-				starHight+=tempHight[ran_star-1]+90;
+				starHight+=tempHight[ran_star]+90;
 				refSpace=0;
 			}else if(ran<=probabils[1,difficulty-1] && ran>probabils[0,difficulty-1]){
 				//星星

@@ -178,6 +178,12 @@ namespace UnityEngine
                     Call(b, message);
         }
 
+        /// <summary>Sends a message with its argument to every live script, as the player does on pause and focus.</summary>
+        public static void Broadcast(string message, object value)
+        {
+            foreach (var b in Live()) if (Has(b, message)) Call(b, message, value);
+        }
+
         /// <summary>Runs one frame of 1/60 s.</summary>
         public static void Frame()
         {
