@@ -42,6 +42,7 @@ dan/light/shine sp:shine
 jinbi prefab sp:jinbi #50,50 tag:coin +BoxCollider +tk2dSpriteAnimator
 baoshi prefab sp:caizhi-1 #10,10
 zuanshi prefab sp:zuanshi #80,80 tag:zuanshi +BoxCollider +tk2dSpriteAnimator
+zuanshi/ray sp:ray +GoldRay
 du prefab sp:du #50,50 tag:du +BoxCollider
 citie prefab sp:citie #50,50 tag:citie +BoxCollider +tk2dSpriteAnimator
 san prefab sp:san #50,50 tag:san +BoxCollider
@@ -91,7 +92,9 @@ bg/ClearData b
 bg/showHide b
 soudOff @0,0,10
 SoudCheck b
-beginOnce b
+beginOnce b +faguang
+beginOnce/faguang1
+beginOnce/faguang2
 tishi @-2,24,3
 tishi/kaiqi b
 tishi/showHide b
@@ -101,7 +104,10 @@ tishi2/showHide b
 tishi3 off
 tishi3/PayMoney b
 tishi3/showHide b
-shengcun sl:UI-4
+shengcun sl:UI-4 +Shake =dirSpeed:1
+stars +StarSlide
+stars/star1 tag:xing +tk2dSpriteAnimator
+stars/star2 tag:xing +tk2dSpriteAnimator
 showFlase b
 shop sl:UI-3 b
 shopPint off
@@ -124,13 +130,14 @@ ShowShare b
 sharePint off
 sharePint/share b
 sharePint/userFalse b
-shareOk off
+shareOk off +suofang
+shareOk/xing @30,0,0
 shareOk/userFalse b
 suofang b" },
         { "daguanaka", @"
 Main~Camera tag:MainCamera +Camera
 tk2dUIAudioManager +AudioSource +tk2dUIAudioManager
-GameObject
+GameObject +AutoScene
 arrow +shopScript
 arrow2
 UI
@@ -163,7 +170,7 @@ selectUI b
 selectGuan b
 Tishi b
 LookStar b
-libaoUI
+libaoUI +LibaoEff
 libaoUI/openlibao b
 tishi off
 tishi/Tishihide b
@@ -188,7 +195,7 @@ chongzhi/cz4 i @0,0,1
 chongzhi/Submit b
 pop off" },
         { "SuperAge", @"
-GameObject
+GameObject +AutoScene
 bg +BgMove
 beijing +PrefabBrick
 tiaobans
@@ -211,7 +218,7 @@ role/yao off
 role/du off
 role/qiu off
 role/huoyan off
-role/userdun off
+role/userdun off +hudunEffect =rodSpeed:90 =zoomSpeed:1
 yanwu +tk2dSpriteAnimator
 rightDir
 compass sp:compass #40,40 hid +Compass
@@ -238,7 +245,7 @@ daojuJin off
 skipButt off
 skipButt/skip b
 new2 off
-new4 off
+new4 off +piaofu
 new5 off
 point_Back off
 point_Back/ComeBack b
@@ -247,8 +254,11 @@ daojuPay/addDaoju b
 daojuPay/quitPay b
 black off
 timeFull off +tk2dSpriteAnimator
-ZPlane
-jiesuan off
+ZPlane +objFollow
+jiesuan off +xuanzhuan
+jiesuan/guang @0,100,0
+jiesuan/prefect @0,-400,0 +PrefectEff
+jiesuan/piece +moveFreeRota =chenx:2 =jianx:1 =cheny:2 =jiany:1
 jiesuan/jieguo sp:j_1
 jiesuan/next on:zhuanchang
 shoushang off sp:addTime
@@ -302,7 +312,7 @@ role/yao off
 role/du off
 role/qiu off
 role/huoyan off
-role/userdun off
+role/userdun off +hudunEffect =rodSpeed:90 =zoomSpeed:1
 Camera tag:MainCamera @0,0,-80 +Camera +ShengCunCameraLocked =target:role
 starCount t:0
 startEff sp:ready_1 +StartEff

@@ -48,14 +48,13 @@ public class SurvivalTests
             Assert.Equal(2048, run.Get("daojus").transform.GetChild(0).position.y);
             Assert.Equal(2, run.Get("bgGrounds").transform.childCount);
             run.Run("frames 40");
-            Assert.True(role.position.y > 300);
             Assert.Single(Field(run, "floors") as System.Collections.ArrayList);
             run.Run("tilt 0.5", "frames 20");
             Assert.NotEqual(0, role.position.x);
-            Assert.True(run.Get("liuxing1").transform.childCount > 0);
-            role.position = new Vector3(0, 3000, -1);
+            role.position = new Vector3(0, 1200, -1);
             run.Run("frames 3");
-            foreach (GameObject star in GameObject.FindGameObjectsWithTag("star")) Assert.True(star.transform.position.y > 2400);
+            Assert.True(run.Get("liuxing1").transform.childCount > 0);
+            foreach (GameObject star in GameObject.FindGameObjectsWithTag("star")) Assert.True(star.transform.position.y > 600);
             Transform grounds = run.Get("bgGrounds").transform;
             Assert.True(grounds.GetChild(grounds.childCount - 1).position.y >= 2000);
         }

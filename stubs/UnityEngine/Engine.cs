@@ -365,6 +365,7 @@ namespace UnityEngine
             Time.time = 0; Time.unscaledTime = 0; Time.frameCount = 0; Time.timeScale = 1;
             Input.Reset();
             Resources.Clear();
+            Random.seed = 7;
         }
     }
 }
