@@ -109,7 +109,8 @@ stars +StarSlide
 stars/star1 tag:xing +tk2dSpriteAnimator
 stars/star2 tag:xing +tk2dSpriteAnimator
 showFlase b
-shop sl:UI-3 b
+shop sl:UI-3 b +suofang
+shop/xing @30,0,0
 shopPint off
 shopPint/close b
 quit off
@@ -126,12 +127,12 @@ Loading off +LoadingEff =rodSpeed:100
 Loading/t1 @0,40,0
 Loading/t2
 pop off @0,0,-4
-ShowShare b
+ShowShare b +xuanzhuan
+ShowShare/guang @30,0,0
 sharePint off
 sharePint/share b
 sharePint/userFalse b
-shareOk off +suofang
-shareOk/xing @30,0,0
+shareOk off
 shareOk/userFalse b
 suofang b" },
         { "daguanaka", @"
@@ -255,8 +256,7 @@ daojuPay/quitPay b
 black off
 timeFull off +tk2dSpriteAnimator
 ZPlane +objFollow
-jiesuan off +xuanzhuan
-jiesuan/guang @0,100,0
+jiesuan off
 jiesuan/prefect @0,-400,0 +PrefectEff
 jiesuan/piece +moveFreeRota =chenx:2 =jianx:1 =cheny:2 =jiany:1
 jiesuan/jieguo sp:j_1
