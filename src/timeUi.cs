@@ -38,11 +38,13 @@ public class timeUi : MonoBehaviour {
 		}
 	}
 
-	// 钥匙: the level counts as passed without reaching the diamond
+	// 钥匙: the newest level counts as passed (the next one opens) without reaching the diamond
 	public void PayPass () {
 		string[] arr = ToolXML.ReadFreeXml();
-		if(int.Parse(arr[7]) == ToolXML.ReadXing(arr[8]).Length){
+		int level = int.Parse(arr[7]);
+		if(level == ToolXML.ReadXing(arr[8]).Length){
 			ToolXML.UpdateXml("guanka", 1);
+			ToolXML.UpdateXing(arr[8], 0, "add", level);
 		}
 	}
 }

@@ -26,7 +26,14 @@ public class BootTests
             run.Run("frames 2");
             Assert.Equal("150", run.Save("jinbi"));
         }
-        using (var run = new GameRun("<userinfo><jinbi>999</jinbi><sound>1</sound><version>1.0.1</version></userinfo>"))
+        string kept;
+        using (var run = new GameRun())
+        {
+            run.Run("frames 1");
+            run.Set("jinbi", 999);
+            kept = File.ReadAllText(Path.Combine(Application.persistentDataPath, "userinfo.xml"));
+        }
+        using (var run = new GameRun(kept))
         {
             run.Run("frames 2");
             Assert.Equal("999", run.Save("jinbi"));

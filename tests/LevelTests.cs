@@ -209,6 +209,7 @@ public class LevelTests
 
             run.Touch(run.Get("key"));
             Assert.Equal("3", run.Save("guanka"));
+            Assert.Equal(new[] { "0", "3", "3", "0" }, ToolXML.ReadXing("1"));
 
             var arrows = run.Get("beijing").GetComponent<PrefabBrick>().huojuArray;
             GameObject first = (GameObject)arrows[0], second = (GameObject)arrows[1];
