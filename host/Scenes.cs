@@ -458,7 +458,7 @@ pop off sp:pop2" },
                     item.SendMessageOnClickMethodName = a == "b" ? go.name : a.Substring(2);
                     buttons.Add(item);
                 }
-                else if (a[0] == '+') last = go.GetComponent(a.Substring(1)) ?? go.AddComponent(Engine.FindType(a.Substring(1)));
+                else if (a[0] == '+') { Type t = Engine.FindType(a.Substring(1)); last = go.GetComponent(t) ?? go.AddComponent(t); }
                 else if (a[0] == '=') wires.Add(new KeyValuePair<Component, string[]>(last, a.Substring(1).Split(':')));
                 else throw new ArgumentException("bad table entry " + a + " in " + raw);
             }

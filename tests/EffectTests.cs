@@ -68,7 +68,7 @@ public class EffectTests
             run.Run("frames 1");
             float y = bg.localPosition.y;
             camera.localPosition = new Vector3(0, 300, -80);
-            run.Get("bgz").GetComponent<BgMove>().SendMessage("LateUpdate");
+            run.Run("frames 1");
             Assert.Equal(y - 100, bg.localPosition.y, 0);
         }
     }

@@ -36,7 +36,6 @@ namespace UnityEngine
         public void Call(string name, params object[] args) { Run(name, false, args); }
         public T Call<T>(string name, params object[] args) { return (T)Wrap(Run(name, false, args), typeof(T)); }
         public T CallStatic<T>(string name, params object[] args) { return (T)Wrap(Run(name, true, args), typeof(T)); }
-        public void CallStatic(string name, params object[] args) { Run(name, true, args); }
         public T GetStatic<T>(string name)
         {
             var f = type.GetField(name, BindingFlags.Public | BindingFlags.Static);

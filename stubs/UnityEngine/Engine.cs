@@ -297,7 +297,7 @@ namespace UnityEngine
 
         internal static GameObject Copy(GameObject src, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name) { tag = src.tag, layer = src.layer, active = src.active };
+            var go = new GameObject(src.name) { tag = src.tag, active = src.active };
             map[src] = go;
             map[src.transform] = go.transform;
             go.transform.localPosition = src.transform.localPosition;

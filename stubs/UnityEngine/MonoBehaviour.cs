@@ -40,7 +40,6 @@ namespace UnityEngine
         {
             foreach (var c in coroutines.FindAll(c => c.method == method)) { c.stopped = true; coroutines.Remove(c); }
         }
-        public void StopCoroutine(Coroutine c) { if (c != null) { c.stopped = true; coroutines.Remove(c); } }
         public void StopAllCoroutines()
         {
             foreach (var c in coroutines) c.stopped = true;
@@ -52,7 +51,5 @@ namespace UnityEngine
         {
             timers.Add(new Engine.Timer { method = method, at = Time.time + time, repeat = repeatRate });
         }
-        public void CancelInvoke() { timers.Clear(); }
-        public void CancelInvoke(string method) { timers.RemoveAll(t => t.method == method); }
     }
 }

@@ -40,13 +40,6 @@ namespace UnityEngine
             copy.Awaken();
             return original is Component ? map[original] : copy;
         }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object o = Instantiate(original);
-            Transform t = (o as GameObject)?.transform ?? ((Component)o).transform;
-            t.position = position; t.rotation = rotation;
-            return o;
-        }
     }
 
     public sealed class GameObject : Object
@@ -54,7 +47,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true, keep, asset;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name)
@@ -83,12 +75,10 @@ namespace UnityEngine
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
         public T GetComponent<T>() where T : class { return components.OfType<T>().FirstOrDefault(c => !(c as Object).destroyed); }
         public T[] GetComponents<T>() where T : class { return components.OfType<T>().Where(c => !(c as Object).destroyed).ToArray(); }
         public Component GetComponent(Type t) { return components.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed); }
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed); }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(string className) { return AddComponent(Engine.FindType(className)); }
@@ -146,10 +136,8 @@ namespace UnityEngine
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public Renderer renderer { get { return gameObject.renderer; } }
         public Collider collider { get { return gameObject.collider; } }
-        public AudioSource audio { get { return gameObject.audio; } }
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
-        public void SendMessage(string method, object value = null) { gameObject.SendMessage(method, value); }
         // A copy made by Instantiate takes over this state; the engine's own parts copy all of theirs.
         internal virtual bool CopiesAllFields { get { return GetType().Assembly == typeof(Component).Assembly; } }
     }

@@ -18,10 +18,10 @@ namespace UnityEngine
         public static float smoothDeltaTime { get { return deltaTime; } }
     }
 
-    public enum KeyCode { None, Space, A, D, Escape, LeftArrow, RightArrow }
+    public enum KeyCode { None, Space, A, D, Escape }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum EventType { mouseDown, mouseUp, mouseDrag, repaint, layout }
-    public enum RuntimePlatform { Android, WindowsEditor }
+    public enum EventType { mouseDown, mouseUp, mouseDrag }
+    public enum RuntimePlatform { Android }
 
     public struct Touch
     {
@@ -62,7 +62,7 @@ namespace UnityEngine
         public static void Queue(EventType type, Vector2 position) { Engine.guiEvents.Add(new Event { type = type, mousePosition = position }); }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class Screen
     {
@@ -95,8 +95,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine(message); }
-        public static void LogError(object message) { Console.WriteLine(message); }
     }
 
     public class TextAsset : Object { public string text; }
@@ -128,7 +126,6 @@ namespace UnityEngine
             o.name = path;
             return o;
         }
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
         public static void UnloadUnusedAssets() { }
     }
 
@@ -158,12 +155,10 @@ namespace UnityEngine
             }
         }
     }
-    public class MeshRenderer : Renderer { }
 
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger = true;
         public Bounds bounds { get { var r = renderer; return r ? r.bounds : new Bounds(transform.position, Vector3.zero); } }
     }
     public class BoxCollider : Collider { }
@@ -171,13 +166,11 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool mute, loop, playOnAwake;
-        public float volume = 1;
+        public bool mute;
         bool playing, paused;
         public bool isPlaying { get { return playing && !paused; } }
         public void Play() { playing = true; paused = false; }
         public void Stop() { playing = false; paused = false; }
         public void Pause() { paused = true; }
-        public void PlayOneShot(AudioClip c) { }
     }
 }

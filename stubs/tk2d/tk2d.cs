@@ -16,7 +16,6 @@ public class tk2dBaseSprite : MonoBehaviour
     public tk2dSpriteCollectionData Collection;
     public tk2dSpriteDefinition CurrentSprite { get { return new tk2dSpriteDefinition { name = spriteName }; } }
     public void SetSprite(string name) { spriteName = name; }
-    public void SetSprite(tk2dSpriteCollectionData collection, string name) { Collection = collection; spriteName = name; }
 }
 public class tk2dSprite : tk2dBaseSprite { }
 public class tk2dSlicedSprite : tk2dBaseSprite { }
@@ -77,7 +76,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
     bool playing;
 
     public tk2dSpriteAnimationClip CurrentClip { get { return current; } }
-    public bool IsPlaying(string name) { return playing && current != null && current.name == name; }
     public bool Playing { get { return playing; } }
 
     void Start() { if (playAutomatically && !playing && current == null) Play(); }
