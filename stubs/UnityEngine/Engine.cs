@@ -96,7 +96,6 @@ namespace UnityEngine
             catch (TargetInvocationException e) { LogException(e.InnerException); }
             catch (Exception e) { LogException(e); }
         }
-        internal static void Send(MonoBehaviour b, string name, object value) { Call(b, name, value); }
 
         static void LogException(Exception e)
         {

@@ -100,7 +100,7 @@ namespace UnityEngine
         public void SendMessage(string method, object value)
         {
             foreach (var b in components.OfType<MonoBehaviour>().ToList())
-                Engine.Send(b, method, value);
+                Engine.Call(b, method, value);
         }
 
         public static GameObject Find(string name)
