@@ -116,12 +116,7 @@ shopPint/close b
 quit off
 quit/Quit b
 quit/showHide b
-chongzhi off
-chongzhi/cz1 i @0,0,1
-chongzhi/cz2 i @0,0,1
-chongzhi/cz3 i @0,0,1
-chongzhi/cz4 i @0,0,1
-chongzhi/Submit b
+" + Recharge("off") + @"
 black off
 Loading off +LoadingEff =rodSpeed:100
 Loading/t1 @0,40,0
@@ -188,12 +183,7 @@ libao/PointDown b
 lookover off
 lookover/LookOver b
 black off
-chongzhi off
-chongzhi/cz1 i @0,0,1
-chongzhi/cz2 i @0,0,1
-chongzhi/cz3 i @0,0,1
-chongzhi/cz4 i @0,0,1
-chongzhi/Submit b
+" + Recharge("off") + @"
 pop off" },
         { "SuperAge", @"
 GameObject +AutoScene
@@ -265,18 +255,8 @@ shoushang off sp:addTime
 shop @0,0,100 +Brush
 " + Upgrades("shop") + @"
 pop off sp:pop2
-lackGold off
-lackGold/userTrue b
-lackGold/userFalse b
-onkeyUp off
-onkeyUp/OneKeyUp b
-onkeyUp/userFalse b
-chongzhi off
-chongzhi/cz1 i @0,0,1
-chongzhi/cz2 i @0,0,1
-chongzhi/cz3 i @0,0,1
-chongzhi/cz4 i @0,0,1
-chongzhi/Submit b
+" + BuyPopups + @"
+" + Recharge("off") + @"
 zhuanchang ^90,0,0 +TranslatEffect
 zhuanchang/leg1
 zhuanchang/leg2
@@ -333,12 +313,7 @@ jiesuan off
 jiesuan/text1 t:0
 jiesuan/text2 t:0
 jiesuan/backIndex b
-chongzhi off
-chongzhi/cz1 i @0,0,1
-chongzhi/cz2 i @0,0,1
-chongzhi/cz3 i @0,0,1
-chongzhi/cz4 i @0,0,1
-chongzhi/Submit b" },
+" + Recharge("off") },
         { "UI_shop", @"
 Main~Camera tag:MainCamera +Camera
 tk2dUIAudioManager +AudioSource +tk2dUIAudioManager
@@ -363,19 +338,9 @@ Left b
 showPage b
 ShowShare b
 backIndex b
-chongzhi @0,-10,10
-chongzhi/cz1 i @0,0,1
-chongzhi/cz2 i @0,0,1
-chongzhi/cz3 i @0,0,1
-chongzhi/cz4 i @0,0,1
-chongzhi/Submit b
+" + Recharge("@0,-10,10") + @"
 chongzhi/hide b
-lackGold off
-lackGold/userTrue b
-lackGold/userFalse b
-onkeyUp off
-onkeyUp/OneKeyUp b
-onkeyUp/userFalse b
+" + BuyPopups + @"
 sharePint off
 sharePint/userFalse b
 shareOk off
@@ -398,6 +363,15 @@ pop off sp:pop2" },
             lines.Add(parent + "/gold_" + (i + 1) + " t:" + new[] { 30, 30, 42, 51, 60 }[i]);
         }
         return string.Join("\n", lines);
+    }
+
+    /// <summary>The popups of buying upgrades: lack of gold, and the one-key upgrade.</summary>
+    const string BuyPopups = "lackGold off\nlackGold/userTrue b\nlackGold/userFalse b\nonkeyUp off\nonkeyUp/OneKeyUp b\nonkeyUp/userFalse b";
+
+    /// <summary>The recharge popup: its four amounts and Submit.</summary>
+    static string Recharge(string place)
+    {
+        return "chongzhi " + place + string.Concat(Enumerable.Range(1, 4).Select(i => "\nchongzhi/cz" + i + " i @0,0,1")) + "\nchongzhi/Submit b";
     }
 
     /// <summary>The survival's temporary platforms tempStar0..16: each a row of three stars.</summary>

@@ -10,8 +10,8 @@ public class timeUi : MonoBehaviour {
 	public int addTime;//沙漏等级: each level gives 5 more seconds
 	public int timeHint;//1 = the warning is shown
 	public bool gameBack;//true = the comeback offer is shown
-	public float fullWidth = 1;
-	public float seconds = 60;
+	const float fullWidth = 1;
+	const float seconds = 60;
 	public GameObject timeWarn;
 	private Control control;
 
