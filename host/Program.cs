@@ -69,7 +69,7 @@ public static class Player
         if (focus) Engine.Broadcast("OnApplicationFocus", true);
     }
 
-    /// <summary>A click on the tk2dUIItem of the active object NAME, when its button takes clicks.</summary>
+    /// <summary>A click on the tk2dUIItem of the active object NAME, when its button takes clicks and nothing covers it.</summary>
     public static void Tap(string name)
     {
         GameObject go = GameObject.Find(name);
@@ -77,8 +77,15 @@ public static class Player
         if (!item) { Console.WriteLine("tap " + name + ": no active button"); return; }
         BoxCollider box = go.GetComponent<BoxCollider>();
         if (!item.enabled || (box && !box.enabled)) { Console.WriteLine("tap " + name + ": button is disabled"); return; }
+        // The touch goes to the nearest collider under the finger (the cameras look along +z).
+        Vector3 at = go.transform.position;
+        GameObject cover = Engine.SceneObjects().FirstOrDefault(g => g != go && g.activeInHierarchy && g.collider && g.collider.enabled
+            && g.transform.position.z < at.z && Inside(at, g.collider.bounds));
+        if (cover) { Console.WriteLine("tap " + name + ": covered by " + cover.name); return; }
         item.SimulateClick();
     }
+
+    static bool Inside(Vector3 p, Bounds b) { return b.min.x < p.x && p.x < b.max.x && b.min.y < p.y && p.y < b.max.y; }
 
     /// <summary>A swipe from x1 to x2 over six frames: OnGUI mouse events and touch moves.</summary>
     public static void Drag(float x1, float x2)
@@ -117,6 +124,8 @@ public static class Player
         if (sprite) s += " sprite=" + sprite.spriteName + " color=" + sprite.color;
         tk2dTextMesh text = go.GetComponent<tk2dTextMesh>();
         if (text) s += " text=" + text.text + " color=" + text.color;
+        tk2dSpriteAnimator animator = go.GetComponent<tk2dSpriteAnimator>();
+        if (animator && animator.Playing) s += " playing=" + animator.CurrentClip.name;
         return s;
     }
 }

@@ -24,8 +24,8 @@ public static partial class Scenes
     {
         // Prefab assets, built once at the start.
         { "prefabs", @"
-xiaoguan prefab sp:xiao1-1 i
-xiaoguan/lock @0,0,-1
+xiaoguan prefab sp:xiao1-1 #30,30 i +BoxCollider
+xiaoguan/lock @0,0,-1 #30,30 +BoxCollider
 xiaoguan/text t:1
 xiaoguan/xing1 @-10,-10,0.1
 xiaoguan/xing2 @0,-10,0.1
@@ -149,7 +149,7 @@ UI/num2 off
 UI/num2/TextMesh t:0
 UI/num3 off
 UI/num3/TextMesh t:0
-UI/xiaoguan @200,0,0 +selectIndex
+UI/xiaoguan @200,200,0 +selectIndex
 UI/backDaguan b
 pages @0,-100,0
 pages/page1 sp:page
@@ -299,21 +299,21 @@ startEff sp:ready_1 +StartEff
 hint sp:alive-point0 +TxtEff
 ready off
 buttons +ShengCunButtonEvent
-again b
-backIndex b
-begin b
+again b @0,0,-50
+backIndex b @0,0,-50
+begin b @0,0,-50
 quitPay b
-tishi1 off
+tishi1 off @0,0,-50
 tishi1/shi b
 tishi1/fou b
-stop off
+stop off @0,0,-50
 stop/begin b
 black off
-jiesuan off
+jiesuan off @0,0,-50
 jiesuan/text1 t:0
 jiesuan/text2 t:0
 jiesuan/backIndex b
-" + Recharge("off") },
+" + Recharge("off @0,0,-50") },
         { "UI_shop", @"
 Main~Camera tag:MainCamera +Camera
 tk2dUIAudioManager +AudioSource +tk2dUIAudioManager

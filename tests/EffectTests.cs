@@ -121,6 +121,7 @@ public class EffectTests
     {
         using (var run = GameRun.Menu())
         {
+            run.Stars(1, 2);
             run.Run("tap beginOnce", "frames 6", "tap daguan1", "frames 25", "tap 2", "frames 1");
             GameObject floor = run.Get("lieban(Clone)");
             Assert.True(Max(run, 30, () => floor.transform.localScale.x) > 1.2f);
@@ -147,9 +148,8 @@ public class EffectTests
     {
         using (var run = GameRun.Menu())
         {
-            var star = run.Get("star1").GetComponent<tk2dSpriteAnimator>();
             bool played = false;
-            for (int i = 0; i < 400 && !played; i++) { run.Run("frames 1"); played = star.Playing; }
+            for (int i = 0; i < 400 && !played; i++) played = run.Run("frames 1", "show star1").Contains("playing=default");
             Assert.True(played);
         }
     }

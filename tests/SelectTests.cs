@@ -89,13 +89,16 @@ public class SelectTests
         }
         using (var run = Chapters(new int[0]))
         {
-            run.Run("tap daguan1", "frames 25", "tap 3", "frames 10");
+            Assert.Contains("tap 3: covered by lock3", run.Run("tap daguan1", "frames 25", "tap 3", "frames 10"));
+            Assert.Equal("0", run.Save("xuanguan"));
+            run.Stars(1, 2, 2);
+            run.Run("tap backIndex", "frames 2", "tap beginOnce", "frames 6", "tap daguan1", "frames 25", "tap 3", "frames 10");
             Assert.Equal("g1-3", run.Get("g/picture").GetComponent<tk2dSprite>().spriteName);
             Assert.NotNull(run.Get("piaoyi(Clone)").GetComponent<FloorEff>());
             Assert.Equal("daguanaka", Application.loadedLevelName);
             Assert.Contains("scene SuperAge", run.Run("frames 150"));
         }
-        using (var run = Chapters(new int[0], ("fufei1", 0)))
+        using (var run = Chapters(Twos(4), ("fufei1", 0)))
         {
             run.Run("tap daguan1", "frames 25", "tap 5", "frames 10");
             Assert.True(run.Get("poin").activeSelf);

@@ -67,7 +67,8 @@ public class tk2dSpriteAnimator : MonoBehaviour
 {
     public tk2dSpriteAnimation Library;
     public bool playAutomatically;
-    public string defaultClip = "";
+    /// <summary>The clip Play() starts first: the placeholder library has one, "default".</summary>
+    public string defaultClip = "default";
     /// <summary>How long a placeholder clip plays, in seconds.</summary>
     public float clipLength = 0.5f;
     public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
