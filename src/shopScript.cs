@@ -229,7 +229,7 @@ public class shopScript : MonoBehaviour {
 	private void getlibao(){
 		if (int.Parse (ToolXML.ReadXml ("jinbi")) >= 500) {
 			ToolXML.UpdateXml("jinbi", -500);
-			ToolXML.UpdateXml("daguan",2);
+			ToolXML.UpdateXml("huoyan",2);
 			ToolXML.UpdateXml("huoju",2);
 			ToolXML.UpdateXml("shijian",2);
 			ToolXML.UpdateXml("daliwan",2);

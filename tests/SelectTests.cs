@@ -116,7 +116,8 @@ public class SelectTests
             run.Set("jinbi", 600);
             run.Run("tap getlibao", "frames 10");
             Assert.Equal("100", run.Save("jinbi"));
-            Assert.Equal("4", run.Save("huoju"));
+            Assert.Equal("1", run.Save("daguan"));
+            foreach (string item in new[] { "huoju", "shijian", "huoyan", "daliwan" }) Assert.Equal("4", run.Save(item));
             Assert.False(run.Get("libao").activeSelf);
             Assert.True(run.Get("pop").activeSelf);
         }
