@@ -31,6 +31,20 @@ public class LevelTests
     }
 
     [Fact]
+    public void J18_EveryLevelOfTheThreeChaptersHasItsPlatformsAndDiamond()
+    {
+        for (int chapter = 1; chapter <= 3; chapter++)
+            for (int level = 1; level <= 25; level++)
+                using (var run = GameRun.Level(chapter, level))
+                {
+                    run.Run("frames 30");
+                    Assert.True(Children(run, "tiaobans").Length >= 5, chapter + "-" + level);
+                    Assert.True(run.Get("zuanshi(Clone)"));
+                    Assert.DoesNotContain("Exception", run.Output);
+                }
+    }
+
+    [Fact]
     public void J19_TheOpeningPansToTheDiamondAndBackThenTheReadyPromptBounces()
     {
         using (var run = GameRun.Level(1, 3))
