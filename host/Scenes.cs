@@ -204,7 +204,7 @@ test
 zuanshi
 Camera tag:MainCamera @320,-100,-10 +Camera +AudioSource +ObjectLocked =target:role
 role sp:role #80,100 @300,300,1 +BoxCollider +tk2dSpriteAnimator +Control +Gold_Scrip =target:role
-role/san off
+role/san off +AudioSource
 role/yao off
 role/du off
 role/qiu off
@@ -212,7 +212,7 @@ role/huoyan off
 role/userdun off +hudunEffect =rodSpeed:90 =zoomSpeed:1
 yanwu +tk2dSpriteAnimator
 rightDir
-compass sp:compass #40,40 hid +Compass
+Camera/compass sp:compass #40,40 @0,400,10 hid +Compass
 time *0,1,1 +timeUi
 timeWarn off
 Time
@@ -237,7 +237,7 @@ skipButt off
 skipButt/skip b
 new2 off
 new4 off +piaofu
-new5 off
+new5 off @1300,700,0
 point_Back off
 point_Back/ComeBack b
 daojuPay off
@@ -266,7 +266,9 @@ zhuanchang/leg5
 activate off
 activate/Activate b
 activate/Cancel b
-Loading off
+Loading off +LoadingEff =rodSpeed:100
+Loading/t1 @0,40,0
+Loading/t2
 g @0,0,10
 g/picture sp:g1-2
 timeCube" },
@@ -302,7 +304,6 @@ buttons +ShengCunButtonEvent
 again b @0,0,-50
 backIndex b @0,0,-50
 begin b @0,0,-50
-quitPay b
 tishi1 off @0,0,-50
 tishi1/shi b
 tishi1/fou b

@@ -175,9 +175,12 @@ public class EffectTests
     {
         using (var run = Level(1, 3))
         {
+            float start = T(run, "compass").eulerAngles.z;
+            run.Run("tilt 0.5", "frames 40");
             Vector3 to = T(run, "zuanshi(Clone)").position - T(run, "compass").position;
             float angle = Mathf.Atan2(to.y, to.x) * Mathf.Rad2Deg - 90;
             Assert.Equal((angle + 360) % 360, T(run, "compass").eulerAngles.z, 0);
+            Assert.NotEqual(start, T(run, "compass").eulerAngles.z, 0);
         }
     }
 

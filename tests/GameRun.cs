@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -66,6 +67,23 @@ public sealed class GameRun : IDisposable
     {
         item.transform.position = Get("role").transform.position;
         Player.Frames(frames);
+    }
+
+    /// <summary>
+    /// Plays by tilt alone until done (for a minute at most): after each bounce the role rises straight,
+    /// then steers to the first of the floors above the one it left, and to the goal past the last.
+    /// </summary>
+    public void Climb(Transform[] floors, Transform goal, Func<bool> done)
+    {
+        Transform role = Get("role").transform, target = floors[0];
+        float last = 0;
+        for (int f = 0; f < 3600 && !done(); f++)
+        {
+            float ySpeed = Role.ySpeed, dx = target.position.x - role.position.x;
+            if (ySpeed > 5 && last <= 0) target = floors.FirstOrDefault(t => t.position.y > role.position.y - 55) ?? goal;
+            last = ySpeed;
+            Run("tilt " + (ySpeed > 4 || Math.Abs(dx) < 15 ? 0 : Math.Sign(dx) * 0.5f), "frames 1");
+        }
     }
 
     /// <summary>Records stars for the next levels of a chapter, as a level end does.</summary>

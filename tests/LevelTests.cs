@@ -191,8 +191,9 @@ public class LevelTests
             run.Touch(Made("san"));
             Assert.False(run.Get("role/du").activeSelf);
             run.Role.ySpeed = -1;
-            run.Run("frames 2");
+            Assert.DoesNotContain("Exception", run.Run("frames 10"));
             Assert.True(run.Get("role/san").activeSelf);
+            Assert.InRange(run.Role.ySpeed, -1.5f, -1);
         }
     }
 
@@ -340,6 +341,16 @@ public class LevelTests
             Assert.True(((GameObject)run.Get("beijing").GetComponent<PrefabBrick>().huojuArray[0]).activeSelf);
             run.Run("frames 370");
             Assert.Equal("new3", run.Get("playpoint").GetComponent<tk2dSprite>().spriteName);
+            var path = Enumerable.Range(1, 12).Select(i => run.Get("tiaoban" + i).transform).ToArray();
+            run.Climb(path, path[11], () => run.Role.NewOver == 3);
+            Assert.Equal(3, run.Role.NewOver);
+            run.Run("frames 1");
+            Assert.Equal(-170, run.Get("baoshi0").transform.localPosition.z);
+            run.Climb(path, run.Get("zuanshi(Clone)").transform, () => Time.timeScale == 0);
+            Assert.Equal(0, run.Role.NewOver);
+            run.Run("frames 110");
+            Assert.True(run.Get("jiesuan").activeSelf);
+            Assert.DoesNotContain("Exception", run.Output);
         }
         using (var run = GameRun.Level(1, 2))
         {
@@ -383,6 +394,7 @@ public class LevelTests
             run.Touch(run.Get("zuanshi(Clone)"), 110);
             run.Run("tap next", "frames 85");
             Assert.Equal("3", run.Save("xuanguan"));
+            Assert.NotEqual(new Vector3(0, 40, 0), run.Get("Loading/t1").transform.localPosition);
             Assert.Contains("scene SuperAge", run.Run("frames 160"));
         }
         using (var run = GameRun.Level(1, 4, ("fufei1", 0)))
