@@ -375,15 +375,24 @@ pop off sp:pop2" },
         return "chongzhi " + place + string.Concat(Enumerable.Range(1, 4).Select(i => "\nchongzhi/cz" + i + " i @0,0,1")) + "\nchongzhi/Submit b";
     }
 
-    /// <summary>The survival's temporary platforms tempStar0..16: each a row of three stars.</summary>
+    /// <summary>
+    /// The survival's temporary platforms tempStar0..16: rows of stars 90 apart over Control1's tempWide[i] x
+    /// tempHight[i], from the prefab's origin up, centred 90 right of it (Control1 puts the origin 90 left of
+    /// the centre of the space a formation takes).
+    /// </summary>
     static string TempStars()
     {
+        var sizes = new Control1();
+        Func<string, float[]> size = name => (float[])typeof(Control1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sizes);
+        float[] high = size("tempHight"), wide = size("tempWide");
         var lines = new List<string>();
         for (int i = 0; i < 17; i++)
         {
             lines.Add("tempStar" + i + " prefab");
-            for (int k = 0; k < 3; k++)
-                lines.Add("tempStar" + i + "/star" + k + " sp:star1 #40,40 @" + (60 * k) + ",0,0 tag:star +BoxCollider +tk2dSpriteAnimator");
+            int n = 0;
+            for (float y = 0; y <= high[i]; y += 90)
+                for (float x = 90 - wide[i] / 2; x <= 90 + wide[i] / 2; x += 90)
+                    lines.Add("tempStar" + i + "/star" + n++ + " sp:star1 #40,40 @" + x.ToString(CultureInfo.InvariantCulture) + "," + y + ",0 tag:star +BoxCollider +tk2dSpriteAnimator");
         }
         return string.Join("\n", lines);
     }

@@ -222,22 +222,17 @@ public class EffectTests
         using (var run = GameRun.Menu(("pass", 1)))
         {
             run.Run("tap showFlase", "tap zhifuGold", "frames 180");
-            T(run, "role").position = new Vector3(0, 1200, -1);
-            run.Run("frames 2");
+            run.ClimbStars(() => run.Get("liuxing"));
             Transform meteor = T(run, "liuxing");
             Vector3 start = meteor.position;
             run.Run("frames 30");
             Assert.Equal(100, Vector3.Distance(start, meteor.position), 0);
             Assert.True(meteor.position.y < start.y);
-            T(run, "role").position = new Vector3(0, 9000, -1);
-            run.Run("frames 2");
-            Assert.False(meteor);
+            run.ClimbStars(() => !meteor);
 
-            typeof(Control1).GetField("eatCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(run.Get("role").GetComponent<Control1>(), 5);
-            var enemy = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("tempStar"));
-            enemy.tag = "AI";
-            run.Touch(enemy, 5);
-            Assert.Equal(5, Engine.SceneObjects().Count(g => g.GetComponent<starMove>()));
+            run.ClimbStars(() => Engine.SceneObjects().Any(g => g.GetComponent<starMove>()), true);
+            run.Run("frames 24");
+            Assert.Equal(25, Engine.SceneObjects().Count(g => g.GetComponent<starMove>()));
             run.Run("frames 90");
             Assert.Empty(Engine.SceneObjects().Where(g => g.GetComponent<starMove>()));
         }

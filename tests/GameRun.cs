@@ -86,6 +86,29 @@ public sealed class GameRun : IDisposable
         }
     }
 
+    /// <summary>
+    /// Survival played by tilt alone until done (two minutes at most): the role steers, the short way round
+    /// the screen's wrap, toward the nearest star above it, or toward an enemy less than 500 above that it
+    /// can reach when enemies are sought, or away from that star when toward is -1.
+    /// </summary>
+    public void ClimbStars(Func<bool> done, bool enemies = false, int toward = 1)
+    {
+        Transform role = Get("role").transform;
+        Func<GameObject, float> dx = g => { float d = g.transform.position.x - role.position.x; return Math.Abs(d) > 330 ? d - Math.Sign(d) * 660 : d; };
+        bool over = false;
+        for (int f = 0; f < 7200 && !(over = done()); f++)
+        {
+            var above = GameObject.FindGameObjectsWithTag("star").Concat(GameObject.FindGameObjectsWithTag("AI"))
+                .Where(g => g.collider.enabled && g.transform.position.y > role.position.y)
+                .OrderBy(g => Vector3.Distance(g.transform.position, role.position)).ToList();
+            GameObject aim = above.FirstOrDefault(g => enemies && g.tag == "AI" && g.transform.position.y - role.position.y < 500
+                && g.transform.position.y - role.position.y > 1.5f * Math.Abs(dx(g))) ?? above.FirstOrDefault(g => g.tag == "star");
+            float x = aim ? dx(aim) : 0;
+            Run("tilt " + (Math.Abs(x) < 10 ? 0 : toward * Math.Sign(x) * 0.5f), "frames 1");
+        }
+        Assert.True(over);
+    }
+
     /// <summary>Records stars for the next levels of a chapter, as a level end does.</summary>
     public void Stars(int chapter, params int[] stars)
     {

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using com.unity3d.player;
 using UnityEngine;
@@ -16,7 +17,6 @@ public class SurvivalTests
 
     static Control1 Role(GameRun run) { return run.Get("role").GetComponent<Control1>(); }
     static object Field(GameRun run, string name) { return typeof(Control1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Role(run)); }
-    static void SetField(GameRun run, string name, object v) { typeof(Control1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Role(run), v); }
     static string Text(GameRun run, string name) { return run.Get(name).GetComponent<tk2dTextMesh>().text; }
 
     [Fact]
@@ -49,12 +49,10 @@ public class SurvivalTests
             Assert.Equal(2, run.Get("bgGrounds").transform.childCount);
             run.Run("frames 40");
             Assert.Single(Field(run, "floors") as System.Collections.ArrayList);
-            run.Run("tilt 0.5", "frames 20");
+            run.ClimbStars(() => role.position.y > 1200);
             Assert.NotEqual(0, role.position.x);
-            role.position = new Vector3(0, 1200, -1);
-            run.Run("frames 3");
             Assert.True(run.Get("liuxing1").transform.childCount > 0);
-            foreach (GameObject star in GameObject.FindGameObjectsWithTag("star")) Assert.True(star.transform.position.y > 600);
+            foreach (GameObject star in GameObject.FindGameObjectsWithTag("star")) Assert.True(star.transform.position.y > role.position.y - 620);
             Transform grounds = run.Get("bgGrounds").transform;
             Assert.True(grounds.GetChild(grounds.childCount - 1).position.y >= 2000);
         }
@@ -66,23 +64,21 @@ public class SurvivalTests
         using (var run = Survival())
         {
             run.Run("frames 180");
-            SetField(run, "eatCount", 49);
-            run.Touch((GameObject)Object.Instantiate(Resources.Load("tempStar")));
+            run.ClimbStars(() => (int)Field(run, "difficulty") == 2);
             Assert.Equal("50", Text(run, "starCount"));
-            Assert.Equal(2, Field(run, "difficulty"));
 
-            var enemy = (GameObject)Object.Instantiate(Resources.Load("tempStar"));
-            enemy.tag = "AI";
-            run.Touch(enemy);
-            Assert.Equal("25", Text(run, "starCount"));
+            int stars = 0;
+            run.ClimbStars(() => { bool hit = int.Parse(Text(run, "starCount")) < stars; stars = int.Parse(Text(run, "starCount")); return hit; }, true);
             Assert.Equal(25, Field(run, "lostStar"));
 
             run.Touch((GameObject)Object.Instantiate(Resources.Load("dunpai")));
             Assert.True(run.Get("role/userdun").activeSelf);
-            enemy = (GameObject)Object.Instantiate(Resources.Load("tempStar"));
-            enemy.tag = "AI";
-            run.Touch(enemy);
-            Assert.Equal("25", Text(run, "starCount"));
+            stars = int.Parse(Text(run, "starCount"));
+            Transform role = run.Get("role").transform;
+            // An enemy gone while not yet far below the role (where the climb removes them) was met.
+            GameObject[] enemies = new GameObject[0];
+            run.ClimbStars(() => { bool met = enemies.Any(a => !a && a.transform.position.y > role.position.y - 500); enemies = GameObject.FindGameObjectsWithTag("AI"); return met; }, true);
+            Assert.True(int.Parse(Text(run, "starCount")) >= stars);
 
             var magnet = (GameObject)Object.Instantiate(Resources.Load("citie"));
             run.Touch(magnet);
@@ -103,15 +99,14 @@ public class SurvivalTests
         using (var run = Survival())
         {
             run.Run("frames 180");
-            SetField(run, "eatCount", 30);
-            run.Get("role").transform.position = new Vector3(0, run.Get("Camera").transform.position.y - 600, -1);
-            run.Run("frames 2");
-            Assert.True(run.Get("jiesuan").activeSelf);
+            run.ClimbStars(() => int.Parse(Text(run, "starCount")) >= 30);
+            run.ClimbStars(() => run.Get("jiesuan").activeSelf, false, -1);
             Assert.Equal(0, Time.timeScale);
-            Assert.Equal("132", run.Save("jinbi"));
-            run.Run("frames 40");
+            int stars = int.Parse(Text(run, "starCount"));
+            run.Run("frames " + stars);
+            Assert.Equal((130 + stars / 15).ToString(), run.Save("jinbi"));
             Assert.Equal("0", Text(run, "text1"));
-            Assert.Equal("1", Text(run, "text2"));
+            Assert.NotEqual("0", Text(run, "text2"));
         }
     }
 
