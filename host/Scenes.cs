@@ -204,12 +204,7 @@ test
 zuanshi
 Camera tag:MainCamera @320,-100,-10 +Camera +AudioSource +ObjectLocked =target:role
 role sp:role #80,100 @300,300,1 +BoxCollider +tk2dSpriteAnimator +Control +Gold_Scrip =target:role
-role/san off +AudioSource
-role/yao off
-role/du off
-role/qiu off
-role/huoyan off
-role/userdun off +hudunEffect =rodSpeed:90 =zoomSpeed:1
+" + RoleParts + @"
 yanwu +tk2dSpriteAnimator
 rightDir
 Camera/compass sp:compass #40,40 @0,400,10 hid +Compass
@@ -289,12 +284,7 @@ daojus
 AIs
 rightDir
 role sp:role #80,100 @0,0,-1 +BoxCollider +tk2dSpriteAnimator +Control1
-role/san off +AudioSource
-role/yao off
-role/du off
-role/qiu off
-role/huoyan off
-role/userdun off +hudunEffect =rodSpeed:90 =zoomSpeed:1
+" + RoleParts + @"
 Camera tag:MainCamera @0,0,-80 +Camera +ShengCunCameraLocked =target:role
 starCount t:0
 startEff sp:ready_1 +StartEff
@@ -365,6 +355,9 @@ pop off sp:pop2" },
         }
         return string.Join("\n", lines);
     }
+
+    /// <summary>The role's item marks (umbrella, pill, poison, balloon, fire, shield), the same in a level and in survival.</summary>
+    const string RoleParts = "role/san off +AudioSource\nrole/yao off\nrole/du off\nrole/qiu off\nrole/huoyan off\nrole/userdun off +hudunEffect =rodSpeed:90 =zoomSpeed:1";
 
     /// <summary>The popups of buying upgrades: lack of gold, and the one-key upgrade.</summary>
     const string BuyPopups = "lackGold off\nlackGold/userTrue b\nlackGold/userFalse b\nonkeyUp off\nonkeyUp/OneKeyUp b\nonkeyUp/userFalse b";
