@@ -51,9 +51,9 @@ public class ObjectLocked : MonoBehaviour
 				camera.transform.position = new Vector3(Mathf.Lerp(ICamera.x, zuanshi.position.x,curryTime++*0.01f),
 				                                        Mathf.Lerp(ICamera.y,zuanshi.position.y,curryTime++*0.01f),
 				                                        ICamera.z);
-				// Lerp clamps t at 1, so the position becomes exactly equal once t passes 1, and
-				// this exact comparison can then succeed.
-				if(camera.transform.position.y.Equals(zuanshi.position.y)){
+				// Lerp clamps t at 1, so the position reaches the gem once t passes 1, up to the
+				// rounding of the blend.
+				if(Mathf.Approximately(camera.transform.position.y, zuanshi.position.y)){
 					target.GetComponent<Control>().findJewel=1;
 					curryTime=1;
 					// The camera holds on the gem for two seconds before the pan back starts.
@@ -66,7 +66,7 @@ public class ObjectLocked : MonoBehaviour
 					camera.transform.position = new Vector3(Mathf.Lerp(zuanshi.position.x,ICamera.x,curryTime++*0.01f),
 					                                        Mathf.Lerp(zuanshi.position.y,ICamera.y,curryTime++*0.01f),
 					                                        ICamera.z);
-					if(camera.transform.position.y.Equals(ICamera.y)){
+					if(Mathf.Approximately(camera.transform.position.y, ICamera.y)){
 						curryTime=1;
 						target.GetComponent<Control>().findJewel=3;
 						GameObject.Find("role").GetComponent<Control>().readys.SetActive(true);

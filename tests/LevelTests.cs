@@ -62,6 +62,16 @@ public class LevelTests
             Assert.False(run.Get("readys"));
             Assert.False(run.Get("randPoint"));
         }
+        // A diamond at a height that the camera's blend reaches only up to rounding, both ways.
+        using (var run = GameRun.Level(1, 3))
+        {
+            run.Run("frames 1");
+            Transform diamond = run.Get("zuanshi(Clone)").transform;
+            diamond.position = new Vector3(diamond.position.x, 1000.2f, diamond.position.z);
+            run.Run("frames 240");
+            Assert.Equal(3, run.Role.findJewel);
+            Assert.True(run.Get("readys").activeSelf);
+        }
     }
 
     [Fact]

@@ -155,6 +155,7 @@ namespace UnityEngine
         public static float Clamp(float v, float lo, float hi) { return v < lo ? lo : v > hi ? hi : v; }
         public static float Clamp01(float v) { return Clamp(v, 0, 1); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+        public static bool Approximately(float a, float b) { return Abs(a - b) <= 1e-5f * Math.Max(1f, Math.Max(Abs(a), Abs(b))); }
     }
 
     public static class Random
