@@ -142,7 +142,7 @@ public class Gold_Scrip : MonoBehaviour {
 			if(collider.name =="jinbi"){
 				collider.gameObject.GetComponent<tk2dSpriteAnimator>().Play("jinbiDong");
 				StopCoroutine("WaitAndPrint");
-				yield return StartCoroutine("WaitAndPrint", 1f);
+				yield return StartCoroutine(WaitAndPrint(1f));
 				// The coin may already be gone after the one second wait, so it is counted only if
 				// it still exists.
 				if(collider.gameObject){

@@ -231,6 +231,12 @@ public class LevelTests
             run.Touch(run.Get("dan"));
             Assert.Equal(1, gold.dan);
             Assert.Equal(5, gold.jinbiCount);
+            // Two coins taken within a second are both counted and removed.
+            GameObject[] coins = { Made("jinbi"), Made("jinbi") };
+            foreach (GameObject coin in coins) { coin.name = "jinbi"; run.Touch(coin, 10); }
+            run.Run("frames 60");
+            Assert.False(coins[0] || coins[1]);
+            Assert.Equal(7, gold.jinbiCount);
 
             run.Touch(run.Get("key"));
             Assert.Equal("3", run.Save("guanka"));
