@@ -16,6 +16,10 @@ public class netUntils {
 			Debug.Log("dataHandle信息初始完成"+isSucessed);
 		}catch(Exception e){
 			Debug.Log("初始化异常:");
+			if(dataHandle == null){
+				Debug.Log("Exception:"+e.Message);
+				return;
+			}
 			int code = dataHandle.Call<int>("getReceiveCode");
 			Debug.Log ("ReceiveCode: " + code);
 			if (code == dataHandle.GetStatic<int>("EMPTYDATA")) {
@@ -40,6 +44,10 @@ public class netUntils {
 			Debug.Log("网络可用！"+isConnect);
 		}catch(Exception e){
 			Debug.Log("获取网络是否可用失败！");
+			if(dataHandle == null){
+				Debug.Log("Exception:"+e.Message);
+				return isConnect;
+			}
 			int code = dataHandle.Call<int>("getReceiveCode");
 			Debug.Log ("ReceiveCode: " + code);
 			if (code == dataHandle.GetStatic<int>("EMPTYDATA")) {
@@ -73,6 +81,10 @@ public class netUntils {
 			} 
 			Debug.Log("i: "+i);
 		}catch(Exception e){
+			if(dataHandle == null){
+				Debug.Log("Exception:"+e.Message);
+				return list;
+			}
 			int code = dataHandle.Call<int>("getReceiveCode");
 			Debug.Log ("ReceiveCode: " + code);
 			if (code == dataHandle.GetStatic<int>("EMPTYDATA")) {
@@ -95,6 +107,10 @@ public class netUntils {
 		try{
 			data = dataHandle.Call<string[]>("GetRankAndScore",type);
 		}catch(Exception e){
+			if(dataHandle == null){
+				Debug.Log("Exception:"+e.Message);
+				return data;
+			}
 			int code = dataHandle.Call<int>("getReceiveCode");
 			Debug.Log ("ReceiveCode: " + code);
 			if (code == dataHandle.GetStatic<int>("EMPTYDATA")) {

@@ -208,7 +208,14 @@ public class IndexTests
             Assert.Equal(new[] { "1", "50" }, net.GetRankAndScore(1));
             Assert.Equal(new string[2], net.GetRankAndScore(2));
             Assert.True(net.RecordPayInfo(6));
-            Assert.Equal(new[] { 6 }, DataHandle.getInstance(null).payRecords);
+            Assert.Equal(new[] { 6 }, DataHandle.getInstance(UnityPlayer.currentActivity).payRecords);
+
+            // Without the activity the service cannot be had, and the game goes on without it.
+            Activity activity = UnityPlayer.currentActivity;
+            netUntils.dataHandle = null;
+            UnityPlayer.currentActivity = null;
+            try { Assert.False(new netUntils().isConnect()); }
+            finally { UnityPlayer.currentActivity = activity; }
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the phone's data service (com.httpservices.service.DataHandle): it holds its data in
 // memory. Scores are only those a test adds; RecordPayInfo keeps the pay records. A call with nothing to
-// answer fails with the receive code EMPTYDATA, as the service does.
+// answer fails with the receive code EMPTYDATA, as the service does; without the activity it cannot be had.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +19,12 @@ namespace com.httpservices.service
         string receiveString = "";
         bool started;
 
-        public static DataHandle getInstance(object activity) { return instance ?? (instance = new DataHandle()); }
+        /// <summary>The service runs in the game's activity: without one it cannot start.</summary>
+        public static DataHandle getInstance(object activity)
+        {
+            if (activity == null) throw new ArgumentNullException("activity");
+            return instance ?? (instance = new DataHandle());
+        }
 
         /// <summary>For a test: a player's score on a board.</summary>
         public void AddScore(int type, string id, int score)
