@@ -70,7 +70,7 @@ public class ToolXML  {
 				   && name != "daliwan" && name != "shijian" && name != "huoju"
 				   && name != "huoyan"
 				   ){
-					if( int.Parse(xe.InnerText) < 5 ){
+					if( num < 0 || int.Parse(xe.InnerText) < 5 ){
 						xe.InnerText = ((int.Parse(xe.InnerText)) + num) +string.Empty;
 					}
 				}else{
