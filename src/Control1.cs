@@ -853,7 +853,7 @@ public class Control1 : MonoBehaviour {
 			chidu = true;
 			moveSpeed = -moveSpeed;
 			du.SetActive(true);
-			StartCoroutine("WaitDu", 10);
+			StartCoroutine("WaitDu", 10f);
 		}
 	}
 
