@@ -25,12 +25,12 @@ void Start()
 void LateUpdate()	
 	{
 		
+		if (!target)
+			return; 
 		if(height<target.transform.localPosition.y)
 		{
 			height = target.transform.localPosition.y;
 		}
-		if (!target)
-			return; 
 		//取出当前人物所在坐标；处理背景图
 		Vector3 vt = target.localPosition;
 		
