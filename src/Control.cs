@@ -382,6 +382,7 @@ public class Control : MonoBehaviour
             if(TextObj.transform.localScale.x < 1) {
                 TextObj.transform.localScale = Vector3.one;
                 action = 0;
+                rate = 0.01f;
             }
         }
         if(yinyue != "0") {

@@ -111,7 +111,8 @@ public class Gold_Scrip : MonoBehaviour {
 			}
 		}
 		// The popup sprite cycles through three states: 1 grows with accelerating speed, 2 shrinks
-		// back to exactly 1, 3 drifts upward until the pickup handler resets the state to 0.
+		// back to exactly 1 and resets the speed, 3 drifts upward until the pickup handler resets
+		// the state to 0.
 		if (hurtState == 1) {
 			shoushang.transform.localScale+=new Vector3(1,1,1)*rate;
 			rate=rate+0.01f;
@@ -125,6 +126,7 @@ public class Gold_Scrip : MonoBehaviour {
 			if(shoushang.transform.localScale.x<1){
 				shoushang.transform.localScale = new Vector3(1,1,1);
 				hurtState = 3;
+				rate = 0.01f;
 			}
 		}
 	}
