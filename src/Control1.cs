@@ -139,7 +139,7 @@ public class Control1 : MonoBehaviour {
 
 	private int condition;
 
-	private int coin=-1;
+	private int coin=0;
 
 	private int plan=1;
 
@@ -615,7 +615,7 @@ public class Control1 : MonoBehaviour {
 				if (eatCount <= 150) {
 					eatCount=eatCount-1;
 					tk2dUIAudioManager.Instance.Play(Sound_jisuan);
-					if (eatCount%15==0) {
+					if ((eatCount+1)%15==0) {
 						coin= coin+1;
 					}
 				} else if (eatCount >= 1500) {
