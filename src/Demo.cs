@@ -129,7 +129,8 @@ public class Demo : MonoBehaviour
             shareOk.SetActive(true);
 
             black.SetActive(true);
-            // Adding WinStyle again on every success can stack more than one copy on shareOk.
+            // Each success grows shareOk with a new WinStyle, in place of the one before.
+            Destroy(shareOk.GetComponent<WinStyle>());
             shareOk.AddComponent("WinStyle");
             print("share result :");
             print(MiniJSON.jsonEncode(shareInfo));
