@@ -68,7 +68,7 @@ public class netUntils {
 	 * 获取排行榜数据 
 	 */
 	public string[,] GetScoreListForUnity(int type,int number){
-		string[,] list = new string[50,2];
+		string[,] list = new string[Math.Max(50,number),2];
 		try{
 			AndroidJavaObject[] dataList = dataHandle.Call<AndroidJavaObject[]>("GetScoreListForUnity",type,number);
 			int i = 0;
